@@ -60,7 +60,7 @@ public class Tutorial : MonoBehaviour
     {
         // Runs every frame once the threshold is met, so panel and blockers stay forced on until
         // "Unlocker" becomes 1.
-        if (click.resurces >= unlockTrigger && PlayerPrefs.GetInt(unlockerString) == 0)
+        if ((float)(click.resurces) >= unlockTrigger && PlayerPrefs.GetInt(unlockerString) == 0)
         {
             panelToShow.SetActive(true);
             blocker.SetActive(true);
@@ -71,7 +71,7 @@ public class Tutorial : MonoBehaviour
 
         // Both flags set: the arrows point the way, and the box collider and tapping stay off
         // while the threshold holds.
-        if (click.resurces >= unlockTrigger && PlayerPrefs.GetInt(unlockerString) == 1 && PlayerPrefs.GetInt(unlock) == 1)
+        if ((float)(click.resurces) >= unlockTrigger && PlayerPrefs.GetInt(unlockerString) == 1 && PlayerPrefs.GetInt(unlock) == 1)
         {
 
             monkeyUnlock.SetActive(false);

@@ -1,0 +1,5 @@
+/// <summary>
+/// A spaceship weapon (BombWeapon).
+/// </summary>
+public interface WeaponSpaceship {
+}
