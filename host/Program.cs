@@ -45,7 +45,7 @@ public static class Program
 
     static void Run(string[] w)
     {
-        string arg = w.Length > 1 ? w[1] : "";
+        string arg = w[0] == "touch" || w.Length < 2 ? (w.Length > 1 ? w[1] : "") : string.Join(" ", w.Skip(1));
         switch (w[0])
         {
             case "load": Host.LoadScene(arg); break;

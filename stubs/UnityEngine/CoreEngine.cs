@@ -144,7 +144,8 @@ namespace UnityEngine
         }
         static object Remap(object v, Dictionary<object, object> map)
         {
-            if (v == null || v is string || v is Delegate) return v;
+            if (v == null || v is string) return v;
+            if (v is Delegate d) return d.Target != null && map.TryGetValue(d.Target, out object to) ? Delegate.CreateDelegate(d.GetType(), to, d.Method) : d;
             if (map.TryGetValue(v, out object n)) return n;
             Type t = v.GetType();
             if (v is Array a)
@@ -192,7 +193,10 @@ namespace UnityEngine
 
         internal static void Destroy(Object obj, float t)
         {
-            if (obj != null && !doomed.Any(p => ReferenceEquals(p.Key, obj))) doomed.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+            if (obj == null) return;
+            int i = doomed.FindIndex(p => ReferenceEquals(p.Key, obj));
+            if (i < 0) doomed.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+            else if (Time.time + t < doomed[i].Value) doomed[i] = new KeyValuePair<Object, float>(obj, Time.time + t);
         }
         internal static void DestroyNow(Object obj)
         {
