@@ -84,6 +84,7 @@ public static class MapScenes
         GameObject t = Go(name, collector.transform, true, name.StartsWith("None") ? "isEmpty" : null);
         t.AddComponent<MapInstantiator>().id = "" + id;
         circles.Add(t.AddComponent<CircleCollider2D>());
+        circles[circles.Count - 1].enabled = false; // on from saved progress (PlanetsActivator.Start)
         Transform box = Go("Box Notifica", Go("BoxNotifica", t.transform, false).transform).transform;
         Txt("Text", box);
         if (spareText) Txt("Text (1)", box);
@@ -123,7 +124,7 @@ public static class MapScenes
     static GameObject Body(string name, GameObject tile, GameObject panel)
     {
         GameObject b = Go(name, tile.transform, false, "celestialBody");
-        b.AddComponent<BoxCollider2D>();
+        b.AddComponent<BoxCollider2D>().enabled = false;
         b.AddComponent<UIExplorer>().Activator = panel;
         return b;
     }
@@ -222,7 +223,7 @@ public static class MapScenes
         m.multipValue = 1;
         m.multip = 0.05f;
         m.multRps = new float[] { 1, 1, 1 };
-        m.multCapac = new float[] { 2, 2, 2 };
+        m.multCapac = new float[] { 1, 3, 2 }; // level 1 (StartDrain) keeps the base capacity, as a reload computes it
         m.multCost = new float[] { 2, 3, 4 };
         m.click = click;
         m.moonCanvas = mc.gameObject;
@@ -268,6 +269,21 @@ public static class MapScenes
         rocket.activator = collector;
         rocket.coll = Add<BoxCollider2D>("RocketCollider", ui);
         rocket.backPlanet = backPlanet;
+        // One probe per buy button: its level is the count (countString<n>), each purchase sets probe<n>bought.
+        for (int p = 1; p <= 3; p++)
+        {
+            Button b = Btn("BuyProbe" + p, rocket.UpGradeCanvas.transform);
+            ItemManager it = Art(b.gameObject.AddComponent<ItemManager>());
+            b.onClick.AddListener(it.PurchaseItem);
+            it.costText = Txt("Cost", b.transform); it.levelText = Txt("Level", b.transform); it.rpsText = Txt("Rps", b.transform);
+            it.click = click;
+            it.cost = 500 * Mathf.Pow(10, p - 1); it.multiplier = 2;
+            it.itemName = "Probe" + p; it.id = "countString" + p; it.idC = "probe" + p + "bought";
+            it.activateGameobject1 = Go("Probe" + p + "Icon", b.transform, false);
+            it.anim = b.gameObject.AddComponent<Animator>();
+        }
+        // The planet's income items, so the rate (MonsterMapManagerScript) is known here too.
+        PlanetScenes.IncomeItems(Go("PlanetIncome", null), click);
 
         // Map tutorial: its hints and blockers are plain objects named after its fields.
         TutorialMap tm = Go("TutorialMap", null).AddComponent<TutorialMap>();

@@ -13,8 +13,7 @@ public static class PlanetEncounters
     const int WallLayer = 8;
     static readonly string[] monsters = { "Worm", "Alien", "Molboro", "Cthulhu", "Chuchu", "Dragon" };
 
-    // An object (RectTransform) under parent with the given components, then fields set by name/value pairs
-    // on the last component.
+    // An object (RectTransform, as every object here) under parent with the given components.
     static GameObject Go(string name, Transform parent, params Type[] comps)
     {
         GameObject g = new GameObject(name, typeof(RectTransform));
@@ -23,6 +22,7 @@ public static class PlanetEncounters
         return g;
     }
 
+    // Inspector fields set by name/value pairs.
     static T Set<T>(T c, params object[] kv)
     {
         for (int i = 0; i < kv.Length; i += 2) c.GetType().GetField((string)kv[i]).SetValue(c, kv[i + 1]);
@@ -54,7 +54,7 @@ public static class PlanetEncounters
         pending.Clear();
     }
 
-    static GameObject Sprite(GameObject g, float alpha = 1)
+    static GameObject Art(GameObject g, float alpha = 1)
     {
         SpriteRenderer r = g.GetComponent<SpriteRenderer>() ?? g.AddComponent<SpriteRenderer>();
         r.sprite = Resources.Load<Sprite>(g.name);
@@ -77,12 +77,21 @@ public static class PlanetEncounters
     {
         for (int n = 1; n <= 4; n++) { int stage = n; Host.RegisterScene(n == 1 ? "CometSwarn" : "CometSwarn" + n, () => CometSwarn(stage)); }
 
+        // Sounds the monsters and the battle load by path without a type (Resources.Load(path) as AudioClip).
+        foreach (string a in ("fx_laser_01 fx_laser_02 fx_laser_03 fx_laser_04 fx_monster_explosion_01 mx_battle_2 fx_worm_hit_01 fx_worm_idle_01 "
+            + "fx_worm_idle_02 fx_worm_spawn_01 fx_alien_hit_01 fx_alien_idle_01 fx_alien_idle_02 fx_alien_spawn_01 fx_tentacle_hit_01 fx_tentacle_loop "
+            + "Cthulhu/fx_cthulhu_hit Cthulhu/fx_cthulhu_loop Cthulhu/fx_cthulhu_idle_1 Cthulhu/fx_cthulhu_idle_2 Chuchu/fx_blue_monster_jump_hit "
+            + "Chuchu/fx_blue_monster_jump_1 Chuchu/fx_blue_monster_jump_2 Chuchu/fx_blue_monster_jump_3 Tridley/fx_tridley_hit "
+            + "Tridley/fx_tridley_noise Tridley/fx_tridley_flap1 Tridley/fx_tridley_flap2 Tridley/fx_tridley_flap3").Split(' '))
+            Host.RegisterAsset("MonsterAudio/" + a, new AudioClip { name = a.Substring(a.LastIndexOf('/') + 1) });
+
         // Monsters on the planet and their battle pictures.
         foreach (string m in monsters)
         {
-            GameObject g = Sprite(Prefab("MonsterPlanet/" + m, m, typeof(Animator), typeof(AudioSource), typeof(BoxCollider2D)));
+            GameObject g = Art(Prefab("MonsterPlanet/" + m, m, typeof(Animator), typeof(AudioSource), typeof(BoxCollider2D)));
             g.tag = "Monster";
             if (m == "Alien") g.AddComponent<ObjectShake>();
+            if (m == "Cthulhu") g.GetComponent<AudioSource>().loop = true;
             if (Game("Moving" + m) != null) g.AddComponent(Game("Moving" + m));
             g.AddComponent(Game(m + "Manager"));
             GameObject b = Prefab("MonsterBattle/" + m + "Battle", m + "Battle", typeof(Image), typeof(Animator), typeof(AudioSource));
@@ -96,8 +105,8 @@ public static class PlanetEncounters
         // Power-ups: the coin monster and the parachute with its message.
         GameObject fly = Prefab("MonsterPlanet/MonsterFly", "MonsterFly", typeof(AudioSource), typeof(BoxCollider2D), typeof(MonsterCoinMovement));
         fly.tag = "PowerUpWin";
-        Sprite(Go("CoinMonster", fly.transform));
-        GameObject para = Sprite(Prefab("Parachute", "Parachute", typeof(AudioSource), typeof(BoxCollider2D), typeof(ParachuteMovement)));
+        Art(Go("CoinMonster", fly.transform));
+        GameObject para = Art(Prefab("Parachute", "Parachute", typeof(AudioSource), typeof(BoxCollider2D), typeof(ParachuteMovement)));
         para.tag = "PowerUpWin";
         GameObject msg = Prefab("ParachuteMessage", "ParachuteMessage", typeof(Image), typeof(UnityAds_CS));
         msg.AddComponent<ParachuteMessageManager>();
@@ -109,11 +118,11 @@ public static class PlanetEncounters
         Prefab("LaserCenter", "LaserCenter", typeof(Image), typeof(Animator));
         Prefab("LaserSmoke", "LaserSmoke", typeof(Image), typeof(Animator));
         Prefab("3DTouchLaser1", "3DTouchLaser1", typeof(Image), typeof(Animator));
-        Prefab("DamageText", "DamageText", typeof(Text), typeof(DamageScript));
+        Prefab("DamageText", "DamageText", typeof(Text), typeof(DamageScript)).GetComponent<Text>().text = "-1";
         Prefab("Explosion", "Explosion", typeof(Image), typeof(Animator), typeof(ExplosionManager));
         Prefab("ResourceWinText", "ResourceWinText", typeof(Text), typeof(ResourcesWinScript));
-        Prefab("CoinBattleWin", "CoinBattleWin", typeof(Image), typeof(CoinPrefabManager));
-        Set(Prefab("CoinCanvasWin", "CoinCanvasWin", typeof(Text), typeof(CoinPrefabManager), typeof(DestroyObjectOverTime)).GetComponent<DestroyObjectOverTime>(), "lifeTime", 2f);
+        foreach (string coin in new[] { "CoinBattleWin", "CoinCanvasWin" })
+            Prefab(coin, coin, coin == "CoinBattleWin" ? typeof(Image) : typeof(Text), typeof(CoinPrefabManager)).AddComponent<DestroyObjectOverTime>().lifeTime = 2;
         Set(Prefab("Gem", "Gem", typeof(Image)).AddComponent<RupeeManager>(), "scale", new Vector3(1, 1, 1));
         Seal();
     }
@@ -128,9 +137,9 @@ public static class PlanetEncounters
         Meteors(Go("MeteorSpawner", null).transform, false);
 
         // UFO: AmazinUfo sends a ship; a tap drops the package; landing on ColliderPacco opens AmazinCanvas.
-        GameObject pack = Sprite(Prefab(null, "AmazinPack", typeof(BoxCollider2D), typeof(AmazinPack)));
+        GameObject pack = Art(Prefab(null, "AmazinPack", typeof(BoxCollider2D), typeof(AmazinPack), typeof(Landing)));
         Body(pack, 1);
-        GameObject ufo = Sprite(Prefab(null, "Ufo", typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource)));
+        GameObject ufo = Art(Prefab(null, "Ufo", typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource)));
         ufo.tag = "Ufo";
         Body(ufo);
         Set(ufo.AddComponent<UfoMovement>(), "speedOffsetX", 2f, "timeOffsetX", 4f, "speedOffsetY", 1f, "timeOffsetY", 2f,
@@ -140,7 +149,7 @@ public static class PlanetEncounters
             "startPosDx", Go("StartPosDx", bound.transform).transform);
         bound.transform.Find("StartPosSx").localPosition = new Vector3(-7, 3, 0);
         bound.transform.Find("StartPosDx").localPosition = new Vector3(7, 3, 0);
-        GameObject ground = Go("ColliderPacco", null, typeof(LandingZone));
+        GameObject ground = Go("ColliderPacco", null);
         ground.AddComponent<BoxCollider2D>().size = new Vector2(30, 1);
         ground.transform.localPosition = new Vector3(0, -2, 0);
         GameObject amazin = Go("AmazinCanvas", canvas, typeof(Image));
@@ -160,7 +169,7 @@ public static class PlanetEncounters
         // Monster visits: the spawner, the red sky Cthulhu brings, the characters that pause.
         GameObject[] kinds = Array.ConvertAll(monsters, m => (GameObject)Resources.Load("MonsterPlanet/" + m));
         Set(Add<EnemySpawnerScript>("EnemySpawner", null), "enemiesToSpawn", new[] { kinds[0], kinds[1], kinds[2], kinds[4], kinds[5] }, "cthulhuSpawn", kinds[3]);
-        Sprite(Go("redBackground", null), 0).transform.localPosition = new Vector3(0, 0, 10);
+        Art(Go("redBackground", null), 0).transform.localPosition = new Vector3(0, 0, 10);
         Add<PlayerManager>("PlayerManager", null);
         Scenery(Go("CharacterCollector", null).transform);
 
@@ -198,7 +207,7 @@ public static class PlanetEncounters
         for (int i = 0; i < kinds.Count; i++)
         {
             var (name, type, sideways) = kinds[i];
-            GameObject g = Sprite(Go(name, parent, typeof(BoxCollider2D), typeof(Animator)));
+            GameObject g = Art(Go(name, parent, typeof(BoxCollider2D), typeof(Animator)));
             Body(g);
             g.transform.localPosition = sideways ? new Vector3(i % 2 == 0 ? -7 : 7, i - 4, 0) : new Vector3(i * 1.5f - 2, 6, 0);
             Set(g.AddComponent(type), "anim", g.GetComponent<Animator>(), "values", values, "rupees", rupees, "destroyAudio", Clip("fx_meteor"),
@@ -220,7 +229,7 @@ public static class PlanetEncounters
         string[] names = { "Digger", "Drone", "Walle", "Camion" };
         for (int i = 0; i < walkers.Length; i++)
         {
-            GameObject g = Sprite(Go(names[i], collector, typeof(Animator), typeof(AnimationObjectManager)));
+            GameObject g = Art(Go(names[i], collector, typeof(Animator), typeof(AnimationObjectManager)));
             Body(g);
             g.transform.localPosition = new Vector3(i * 2 - 3, -3.5f, 0);
             Set(g.AddComponent(walkers[i]), "moveSpeed", 1f, "moveRight", true, "wallCheck", Go("WallCheck", g.transform).transform,
@@ -229,15 +238,15 @@ public static class PlanetEncounters
             if (i != 2) Set(g.GetComponent(walkers[i]), "changeBase", 2f, "anim", g.GetComponent<Animator>());
             if (i == 1) Set(g.GetComponent<DroneMovement>(), "changeBase2", 2f);
         }
-        GameObject monkey = Sprite(Go("Monkey", collector, typeof(Animator), typeof(AnimationObjectManager)));
+        GameObject monkey = Art(Go("Monkey", collector, typeof(Animator), typeof(AnimationObjectManager)));
         monkey.AddComponent<MonkeyMagic>().anim = monkey.GetComponent<Animator>();
-        Sprite(Go("House", null, typeof(Animator), typeof(AnimationManager)));
-        GameObject flag = Sprite(Go("Flag", null, typeof(Animator)));
+        Art(Go("House", null, typeof(Animator), typeof(AnimationManager)));
+        GameObject flag = Art(Go("Flag", null, typeof(Animator)));
         Set(flag.AddComponent<AnimStopper>(), "anim", flag.GetComponent<Animator>(), "timer", 3f);
-        GameObject cloud = Sprite(Go("Cloud", null));
+        GameObject cloud = Art(Go("Cloud", null));
         Body(cloud);
         Set(cloud.AddComponent<CloudMovement>(), "speed", 0.3f, "timeToChange", 5f);
-        GameObject arrow = Sprite(Go("Arrow", null));
+        GameObject arrow = Art(Go("Arrow", null));
         Body(arrow);
         Set(arrow.AddComponent<ArrowMovement>(), "speed", 0.5f, "timeToChange", 5f);
     }
@@ -258,7 +267,7 @@ public static class PlanetEncounters
             "anim", collector.GetComponent<Animator>(), "multiplyerTrigger", 20, "multiplyerValue", 3, "idCount", "multiplyerCount",
             "idCount2", "multiplyerBought", "resurcesPerClick", 1m);
         Meteors(Go("MeteorSpawner", null).transform, true);
-        GameObject asteroid = Sprite(Go("Asteroid", null));
+        GameObject asteroid = Art(Go("Asteroid", null));
         Body(asteroid);
         asteroid.transform.localPosition = new Vector3(-6, 2, 5);
         Set(asteroid.AddComponent<AsteroidBehavior>(), "movingX", true, "xMoveSpeed", 0.5f);
@@ -268,19 +277,19 @@ public static class PlanetEncounters
         Seal();
     }
 
-    // The engine's part for the package: a body entering this collider's box gets OnTriggerEnter2D once.
-    class LandingZone : MonoBehaviour
+    // The engine's part for the package: entering ColliderPacco's box sends it OnTriggerEnter2D once.
+    class Landing : MonoBehaviour
     {
-        readonly HashSet<Rigidbody2D> entered = new HashSet<Rigidbody2D>();
+        BoxCollider2D box;
+        bool entered;
         void FixedUpdate()
         {
-            BoxCollider2D box = GetComponent<BoxCollider2D>();
-            Vector3 c = transform.position;
-            foreach (Rigidbody2D rb in FindObjectsOfType<Rigidbody2D>())
+            if (box == null) box = GameObject.Find("ColliderPacco").GetComponent<BoxCollider2D>();
+            Vector3 p = transform.position, c = box.transform.position;
+            if (!entered && Mathf.Abs(p.x - c.x) <= box.size.x / 2 && Mathf.Abs(p.y - c.y) <= box.size.y / 2)
             {
-                Vector3 p = rb.transform.position;
-                if (Mathf.Abs(p.x - c.x) <= box.size.x / 2 && Mathf.Abs(p.y - c.y) <= box.size.y / 2 && entered.Add(rb))
-                    Host.Send(rb.gameObject, "OnTriggerEnter2D", box);
+                entered = true;
+                Host.Send(gameObject, "OnTriggerEnter2D", box);
             }
         }
     }

@@ -169,29 +169,7 @@ public static class PlanetScenes
         menu.open = Clip("fx_open_menu"); menu.unopen = Clip("fx_close_menu");
         Btn("CloseUpgradeMenu", upCanvas, menu.OpenAndUnopen);
 
-        // Income upgrades shop2..shop18: each shows a house (level) and up to five helpers.
-        GameObject houses = Go("Houses"), helpers = Go("Helpers");
-        GameObject[] house = new GameObject[17];
-        for (int i = 0; i < 17; i++) house[i] = Go("house" + (i + 1), houses, i == 0);
-        GameObject clouds = Go("Clouds", null, false);
-        for (int i = 0; i < 17; i++)
-        {
-            Button b = Btn("BuyItem" + (i + 1), upCanvas);
-            ItemManager it = b.gameObject.AddComponent<ItemManager>();
-            b.onClick.AddListener(it.PurchaseItem);
-            it.costText = Txt("Cost", b.gameObject); it.levelText = Txt("Level", b.gameObject); it.rpsText = Txt("Rps", b.gameObject);
-            it.click = click;
-            it.cost = 10 * Mathf.Pow(6, i); it.multiplier = 1.15f; it.tickValue = Mathf.Pow(5, i);
-            it.itemName = "Item" + (i + 1); it.id = "shop" + (i + 2); it.idC = "shopC" + (i + 2);
-            it.haveMultipleCharacters = true;
-            for (int k = 1; k <= 5; k++) typeof(ItemManager).GetField("activateGameobject" + k).SetValue(it, Go("Helper" + (i + 1) + "_" + k, helpers, false));
-            for (int k = 1; k <= 17; k++) typeof(ItemManager).GetField("house" + k).SetValue(it, house[k - 1]);
-            it.anim = b.gameObject.AddComponent<Animator>();
-            it.level = i + 1;
-            it.houseToActivate = house[i];
-            it.cloudOn = clouds;
-            it.buy = Clip("fx_buy"); it.noBuy = Clip("fx_no_buy");
-        }
+        IncomeItems(upCanvas, click);
 
         // Tap power: doubles the per-tap value.
         Button buyTap = Btn("BuyTapUpgrade", upCanvas);
@@ -270,6 +248,33 @@ public static class PlanetScenes
         Load("GoToMap", canvas, "Map" + n);
 
         PlanetEncounters.Build();
+    }
+
+    // Income upgrades shop2..shop18: each shows a house (level) and up to five helpers. The map holds a copy too.
+    public static void IncomeItems(GameObject upCanvas, Click click)
+    {
+        GameObject houses = Go("Houses"), helpers = Go("Helpers");
+        GameObject[] house = new GameObject[17];
+        for (int i = 0; i < 17; i++) house[i] = Go("house" + (i + 1), houses, i == 0);
+        GameObject clouds = Go("Clouds", null, false);
+        for (int i = 0; i < 17; i++)
+        {
+            Button b = Btn("BuyItem" + (i + 1), upCanvas);
+            ItemManager it = b.gameObject.AddComponent<ItemManager>();
+            b.onClick.AddListener(it.PurchaseItem);
+            it.costText = Txt("Cost", b.gameObject); it.levelText = Txt("Level", b.gameObject); it.rpsText = Txt("Rps", b.gameObject);
+            it.click = click;
+            it.cost = 10 * Mathf.Pow(6, i); it.multiplier = 1.15f; it.tickValue = Mathf.Pow(5, i);
+            it.itemName = "Item" + (i + 1); it.id = "shop" + (i + 2); it.idC = "shopC" + (i + 2);
+            it.haveMultipleCharacters = true;
+            for (int k = 1; k <= 5; k++) typeof(ItemManager).GetField("activateGameobject" + k).SetValue(it, Go("Helper" + (i + 1) + "_" + k, helpers, false));
+            for (int k = 1; k <= 17; k++) typeof(ItemManager).GetField("house" + k).SetValue(it, house[k - 1]);
+            it.anim = b.gameObject.AddComponent<Animator>();
+            it.level = i + 1;
+            it.houseToActivate = house[i];
+            it.cloudOn = clouds;
+            it.buy = Clip("fx_buy"); it.noBuy = Clip("fx_no_buy");
+        }
     }
 
     // McShop (boosts for coins), the week offer, the alien's shortcut, the bank (coin packs) and their prefabs.

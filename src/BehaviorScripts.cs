@@ -119,7 +119,7 @@ public class MeteorsBehavior : MonoBehaviour
             else
             {
                 click.resurces += data.directGetCurrentRPSWithoutBoost() * 120 / tiedTo;
-                values.text = "+" + (((double)data.directGetCurrentRPSWithoutBoost() * 120d) / 2d).ToString("n0");
+                values.text = "+" + (((double)data.directGetCurrentRPSWithoutBoost() * 120d) / tiedTo).ToString("n0");
             }
 
             // values.text is set above, before Instantiate, so the spawned copy shows the new
@@ -158,7 +158,7 @@ public class MeteorsBehavior : MonoBehaviour
             else
             {
                 click.resurces += data.directGetCurrentRPSWithoutBoost() * 240 / tiedTo;
-                values.text = "+" + (((double)data.directGetCurrentRPSWithoutBoost() * 240d) / 2d).ToString("n0");
+                values.text = "+" + (((double)data.directGetCurrentRPSWithoutBoost() * 240d) / tiedTo).ToString("n0");
             }
 
             if (movingX)
@@ -193,7 +193,7 @@ public class MeteorsBehavior : MonoBehaviour
             else
             {
                 click.resurces += data.directGetCurrentRPSWithoutBoost() * 360 / tiedTo;
-                values.text = "+" + (((double)data.directGetCurrentRPSWithoutBoost() * 360d) / 2d).ToString("n0");
+                values.text = "+" + (((double)data.directGetCurrentRPSWithoutBoost() * 360d) / tiedTo).ToString("n0");
             }
 
             if (movingX)
@@ -228,7 +228,7 @@ public class MeteorsBehavior : MonoBehaviour
             else
             {
                 click.resurces += data.directGetCurrentRPSWithoutBoost() * 480 / tiedTo;
-                values.text = "+" + (((double)data.directGetCurrentRPSWithoutBoost() * 480d) / 2d).ToString("F0");
+                values.text = "+" + (((double)data.directGetCurrentRPSWithoutBoost() * 480d) / tiedTo).ToString("F0");
             }
 
             if (movingX)

@@ -380,6 +380,7 @@ namespace UnityEngine
             PlayerPrefs.Open(prefsPath);
             AudioLog.Clear();
             Errors.Clear();
+            Quit = false;
             Random.InitState(1);
             Advertisements.Advertisement.StandInReady = true;
             Advertisements.Advertisement.StandInResult = Advertisements.ShowResult.Finished;
