@@ -199,7 +199,7 @@ public static class PlanetScenes
         // Planet tutorial, notices and the moon message.
         Tutorial tu = Go("Tutorial").AddComponent<Tutorial>();
         GameObject panel = Go("UnlockPanel", canvas, false);
-        tu.click = click; tu.panelToShow = panel; tu.unlockTrigger = 100; tu.tap = tap;
+        tu.click = click; tu.panelToShow = panel; tu.unlockTrigger = 100; tu.tap = Go("TapArea").AddComponent<BoxCollider2D>();
         tu.monkeyUnlock = Go("MonkeyUnlock"); tu.arrow = Go("Arrow1", null, false); tu.arrow2 = Go("Arrow2", null, false);
         tu.blocker = Go("Blocker", null, false); tu.optionBlock = Go("OptionBlock", null, false); tu.monkeyBlocker = Go("MonkeyBlocker", null, false);
         tu.boxToDeactive = Go("MonkeyBox").AddComponent<BoxCollider2D>();

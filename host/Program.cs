@@ -32,6 +32,7 @@ public static class Program
             }
             Host.Errors.Clear();
         }
+        PlayerPrefs.Save();
     }
 
     static float F(string v) { return float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }

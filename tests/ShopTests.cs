@@ -236,7 +236,7 @@ public class ShopTests
         Host.Step();
         Assert.NotNull(GameObject.Find("UnlockPanel"));
         Assert.NotNull(GameObject.Find("OptionBlock"));
-        Assert.False(Play.Get<BoxCollider2D>("areapianeta_0").enabled);
+        Assert.False(Play.Get<BoxCollider2D>("TapArea").enabled);
         Play.Press("Foreward");
         Host.Step();
         Assert.NotNull(GameObject.Find("Arrow2"));

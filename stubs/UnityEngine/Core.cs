@@ -150,7 +150,8 @@ namespace UnityEngine
                     }
                 return null;
             }
-            return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            foreach (GameObject g in Engine.objects) if (g.name == name && !g.destroyed && g.activeInHierarchy) return g;
+            return null;
         }
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }

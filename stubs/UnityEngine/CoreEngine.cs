@@ -309,11 +309,12 @@ namespace UnityEngine
                 if (!mb.started && !mb.destroyed && mb.enabled && mb.go.activeInHierarchy) { mb.started = true; Safe(mb, "Start"); }
             fixedClock += Time.deltaTime;
             float realDelta = Time.deltaTime;
+            List<Component> physics = fixedClock >= Time.fixedDeltaTime ? Live() : null;
             while (fixedClock >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
                 fixedClock -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                Each(Live(), "FixedUpdate");
+                Each(physics, "FixedUpdate");
             }
             Time.deltaTime = realDelta;
             live = Live().Where(b => !(b is MonoBehaviour m) || m.started).ToList();
@@ -339,6 +340,7 @@ namespace UnityEngine
             }
             else if (pendingAsync != null) pendingAsync.progress = 0.9f;
             if (pendingScene != null) LoadScene(pendingScene);
+            PlayerPrefs.Flush();
         }
 
         internal static void Reset()
@@ -406,7 +408,11 @@ namespace UnityEngine
             float end = Time.time + seconds - dt / 2;
             do Engine.Step(dt); while (Time.time < end && Time.timeScale > 0);
         }
-        public static void Tap(GameObject go) { Send(go, "OnMouseDown"); }
+        /// <summary>A tap on the object: OnMouseDown reaches it only through an enabled collider, as in Unity.</summary>
+        public static void Tap(GameObject go)
+        {
+            if (go != null && go.components.Any(c => c is Collider2D col && col.enabled)) Send(go, "OnMouseDown");
+        }
         public static void Send(GameObject go, string message, params object[] args)
         {
             if (go == null || !go.activeInHierarchy) return;

@@ -22,8 +22,11 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
         static string path;
 
+        static bool dirty;
+
         internal static void Open(string file)
         {
+            Flush();
             values.Clear();
             path = file;
             if (path == null || !File.Exists(path)) return;
@@ -35,14 +38,17 @@ namespace UnityEngine
                 values[key] = p[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture) : p[0] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
             }
         }
-        public static void Save()
+        public static void Save() { dirty = true; Flush(); }
+        // Written to the file at the end of each frame that changed a value.
+        internal static void Flush()
         {
-            if (path == null) return;
+            if (path == null || !dirty) return;
+            dirty = false;
             File.WriteAllLines(path, values.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Uri.EscapeDataString(kv.Key) + "\t"
                 + Uri.EscapeDataString(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
         }
         // A null key is the empty key, as the engine passes it on.
-        static void Set(string key, object value) { values[key ?? ""] = value; Save(); }
+        static void Set(string key, object value) { values[key ?? ""] = value; dirty = true; }
         static T Get<T>(string key, T fallback) { return values.TryGetValue(key ?? "", out object v) && v is T t ? t : fallback; }
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
         public static float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
@@ -51,8 +57,8 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static bool HasKey(string key) { return values.ContainsKey(key ?? ""); }
-        public static void DeleteKey(string key) { values.Remove(key ?? ""); Save(); }
-        public static void DeleteAll() { values.Clear(); Save(); }
+        public static void DeleteKey(string key) { values.Remove(key ?? ""); dirty = true; }
+        public static void DeleteAll() { values.Clear(); dirty = true; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
