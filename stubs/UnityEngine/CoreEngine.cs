@@ -405,8 +405,8 @@ namespace UnityEngine
         public static void Step(float dt = 0.02f) { Engine.Step(dt); }
         public static void Run(float seconds, float dt = 0.02f)
         {
-            float end = Time.time + seconds - dt / 2;
-            do Engine.Step(dt); while (Time.time < end && Time.timeScale > 0);
+            float end = Time.unscaledTime + seconds - dt / 2;
+            do Engine.Step(dt); while (Time.unscaledTime < end);
         }
         /// <summary>A tap on the object: OnMouseDown reaches it only through an enabled collider, as in Unity.</summary>
         public static void Tap(GameObject go)
