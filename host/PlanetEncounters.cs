@@ -39,7 +39,7 @@ public static class PlanetEncounters
     }
 
     // A prefab: built under an inactive holder so nothing wakes; Seal then takes it out as an asset (registered when
-    // path is set). Buttons inside a prefab find their live copy when pressed.
+    // path is set). Buttons inside a prefab call the prefab's components; Instantiate points them at the copy's.
     static GameObject Prefab(string path, string name, params Type[] comps)
     {
         if (holder == null) { holder = new GameObject("PrefabHolder").transform; holder.gameObject.SetActive(false); }
@@ -98,8 +98,7 @@ public static class PlanetEncounters
             if (Game("PlayAudio" + m) != null) b.AddComponent(Game("PlayAudio" + m));
         }
         GameObject tutorial = Prefab("NotificationMonster/TutorialMonster", "TutorialMonster", typeof(Image));
-        tutorial.AddComponent<DestroyTutorialMonster>();
-        Btn("TutorialMonsterOk", tutorial.transform, () => UnityEngine.Object.FindObjectOfType<DestroyTutorialMonster>().Destroy());
+        Btn("TutorialMonsterOk", tutorial.transform, tutorial.AddComponent<DestroyTutorialMonster>().Destroy);
         Prefab("Objects/BreakingObject", "BreakingObject", typeof(SpriteRenderer));
 
         // Power-ups: the coin monster and the parachute with its message.
@@ -109,10 +108,10 @@ public static class PlanetEncounters
         GameObject para = Art(Prefab("Parachute", "Parachute", typeof(AudioSource), typeof(BoxCollider2D), typeof(ParachuteMovement)));
         para.tag = "PowerUpWin";
         GameObject msg = Prefab("ParachuteMessage", "ParachuteMessage", typeof(Image), typeof(UnityAds_CS));
-        msg.AddComponent<ParachuteMessageManager>();
+        ParachuteMessageManager pm = msg.AddComponent<ParachuteMessageManager>();
         Add<Text>("ParachuteText", msg.transform);
-        Btn("ParachuteVideoButton", msg.transform, () => UnityEngine.Object.FindObjectOfType<ParachuteMessageManager>().ShowVideo());
-        Btn("ParachuteCloseButton", msg.transform, () => UnityEngine.Object.FindObjectOfType<ParachuteMessageManager>().Close());
+        Btn("ParachuteVideoButton", msg.transform, pm.ShowVideo);
+        Btn("ParachuteCloseButton", msg.transform, pm.Close);
 
         // Battle effects.
         Prefab("LaserCenter", "LaserCenter", typeof(Image), typeof(Animator));

@@ -232,8 +232,9 @@ public static class PlanetScenes
         wa.warning.SetActive(false);
         GameObject moonMsg = Prefab("CollectMoonMessage", Go("CollectMoonMessage", null, true, typeof(Image), typeof(UnityAds_CS), typeof(CollectMoonMessageManager)));
         Txt("MoonMessageText", moonMsg);
-        Btn("MoonMessageVideo", moonMsg, () => UnityEngine.Object.FindObjectOfType<CollectMoonMessageManager>().ShowVideo());
-        Btn("MoonMessageClose", moonMsg, () => UnityEngine.Object.FindObjectOfType<CollectMoonMessageManager>().Close());
+        CollectMoonMessageManager mm = moonMsg.GetComponent<CollectMoonMessageManager>();
+        Btn("MoonMessageVideo", moonMsg, mm.ShowVideo);
+        Btn("MoonMessageClose", moonMsg, mm.Close);
 
         // Exit, debug, and the way to the map.
         Exit ex = Go("Exit").AddComponent<Exit>();
