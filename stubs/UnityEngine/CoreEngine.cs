@@ -53,7 +53,7 @@ namespace UnityEngine
             object r;
             try { r = m.Invoke(c, a); }
             catch (TargetInvocationException e) { ExceptionDispatchInfoThrow(e.InnerException); throw; }
-            if (r is IEnumerator e2 && c is MonoBehaviour mb && name != "StartCoroutine" && m.ReturnType == typeof(IEnumerator) && IsMessage(name)) { mb.StartCoroutine(e2); return null; }
+            if (r is IEnumerator routine && c is MonoBehaviour mb && IsMessage(name)) { mb.StartCoroutine(routine); return null; }
             return r;
         }
         static bool IsMessage(string n) { return n == "Start" || n == "Awake" || n == "OnMouseDown"; }
