@@ -269,12 +269,15 @@ public static class MapScenes
         rocket.activator = collector;
         rocket.coll = Add<BoxCollider2D>("RocketCollider", ui);
         rocket.backPlanet = backPlanet;
-        // One probe per buy button: its level is the count (countString<n>), each purchase sets probe<n>bought.
+        rocket.UpGradeCanvas.AddComponent<BlockColliders>();
+        // One probe per buy button: its level is the count (countString<n>), each purchase sets probe<n>bought, then
+        // the kept probe rereads them.
         for (int p = 1; p <= 3; p++)
         {
             Button b = Btn("BuyProbe" + p, rocket.UpGradeCanvas.transform);
             ItemManager it = Art(b.gameObject.AddComponent<ItemManager>());
             b.onClick.AddListener(it.PurchaseItem);
+            b.onClick.AddListener(GameObject.Find("Sonda" + p).GetComponent<Probe>().updateValues);
             it.costText = Txt("Cost", b.transform); it.levelText = Txt("Level", b.transform); it.rpsText = Txt("Rps", b.transform);
             it.click = click;
             it.cost = 500 * Mathf.Pow(10, p - 1); it.multiplier = 2;
@@ -294,11 +297,20 @@ public static class MapScenes
         tm.MoonCollider = body.GetComponent<BoxCollider2D>();
         rocket.arrowDeactivator1 = tm.sputnickArrowLeft;
         rocket.arrowDeactivator2 = tm.sputnickArrowLRight;
+        // The package explanation (notifica3, step 6) turns the moon's collider on; notifica6 closes with Close.
+        ForewardBotton fw = tm.notifica3.AddComponent<ForewardBotton>();
+        Transform note = tm.notifica3.transform;
+        fw.buttonToDeactive2 = Btn("Foreward2", note, fw.Foreward2).gameObject;
+        fw.moonArrowLeft = tm.moonArrowLeft; fw.moonArrowRight = tm.moonArrowRight;
+        fw.textToDeactive3 = Go("MoonText1", note); fw.textToDeactive4 = Go("MoonText2", note);
+        fw.textToActive3 = Go("MoonText3", note, false);
+        fw.moonCollider = tm.MoonCollider;
+        CloseButton("CloseNotifica6", tm.notifica6);
 
         Go("MonsterMapManager", null).AddComponent<MonsterMapManagerScript>().enemiesNumber = 6;
-        GameObject alert = Go("NotificationMonster", null);
-        alert.AddComponent<DestroyNotificationMonster>();
-        Host.RegisterPrefab("NotificationMonster/NotificationMonster", alert);
+        Button alert = Btn("NotificationMonster", null);
+        alert.onClick.AddListener(alert.gameObject.AddComponent<DestroyNotificationMonster>().Destroy);
+        Host.RegisterPrefab("NotificationMonster/NotificationMonster", alert.gameObject);
     }
 
     // The asteroid whose id AsteroidRes holds: tap it (AsteroidClick) to mine it.

@@ -212,14 +212,6 @@ public static class PlanetScenes
         fw.leftArrow1 = Go("RocketArrowLeft", rocketTut, false); fw.rightArrow1 = Go("RocketArrowRight", rocketTut, false);
         fw.textToDeactive1 = Txt("RocketText1", rocketTut).gameObject; fw.textToDeactive2 = Txt("RocketText2", rocketTut).gameObject;
         fw.textToActive1 = Txt("RocketText3", rocketTut, false).gameObject; fw.textToActive2 = Txt("RocketText4", rocketTut, false).gameObject;
-        GameObject moonTut = Go("MoonTutorial", canvas);
-        fw.buttonToDeactive2 = Btn("Foreward2", moonTut, fw.Foreward2).gameObject;
-        fw.moonArrowLeft = Go("MoonArrowLeft", moonTut, false); fw.moonArrowRight = Go("MoonArrowRight", moonTut, false);
-        fw.textToDeactive3 = Txt("MoonText1", moonTut).gameObject; fw.textToDeactive4 = Txt("MoonText2", moonTut).gameObject;
-        fw.textToActive3 = Txt("MoonText3", moonTut, false).gameObject;
-        BoxCollider2D moon = Go("MoonCollider").AddComponent<BoxCollider2D>();
-        moon.enabled = false;
-        fw.moonCollider = moon;
 
         Notification no = Go("Notification", canvas).AddComponent<Notification>();
         no.notifier = Go("NotificationPanel", canvas, false);
@@ -228,7 +220,7 @@ public static class PlanetScenes
         Btn("NotificationClose", no.notifier, no.Close);
         WarningActivator wa = Go("WarningActivator").AddComponent<WarningActivator>();
         wa.notification = no;
-        wa.warning = Btn("Warning", canvas, () => no.notifier.SetActive(true), no.DeactivateClicks).gameObject;
+        wa.warning = Btn("Warning", canvas, () => no.notifier.SetActive(true), no.DeactivateClicks, wa.deactivateWarning).gameObject;
         wa.warning.SetActive(false);
         GameObject moonMsg = Prefab("CollectMoonMessage", Go("CollectMoonMessage", null, true, typeof(Image), typeof(UnityAds_CS), typeof(CollectMoonMessageManager)));
         Txt("MoonMessageText", moonMsg);

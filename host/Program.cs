@@ -51,11 +51,14 @@ public static class Program
         {
             case "load": Host.LoadScene(arg); break;
             case "wait": Host.Run(F(arg)); break;
-            case "tap": Host.Tap(Find(arg)); Host.Step(); break;
+            case "tap":
+                if (!Host.Tap(Find(arg))) throw new Exception(arg + " takes no tap");
+                Host.Step();
+                break;
             case "press":
                 Button b = Find(arg).GetComponent<Button>();
                 if (b == null) throw new Exception(arg + " is not a button");
-                b.onClick.Invoke();
+                if (!Host.Press(b)) throw new Exception(arg + " is not interactable");
                 Host.Step();
                 break;
             case "touch":

@@ -107,9 +107,11 @@ public class AutoLoadLevel : MonoBehaviour {
         timer = timer - Time.deltaTime;
         if (timer <= 0)
         {
-            // Only a save without this flag goes to the cut scene; every stage reset sets it.
+            // Only a save without this flag goes to the cut scene, which sets it, so the cut scene
+            // plays once; every stage reset sets it too.
             if (PlayerPrefs.GetInt("InitialCutSceneSeen") != 1)
             {
+                PlayerPrefs.SetInt("InitialCutSceneSeen", 1);
                 Application.LoadLevel("InitialCutScene");
             }
             else

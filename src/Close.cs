@@ -28,10 +28,13 @@ public class Close : MonoBehaviour {
 
     public void Closer() {
         SoundManager.sm.PlayClickAudio();
-        // An unlock counter at exactly 10 advances to 11 on any panel close; other values are left
-        // untouched.
+        // An unlock counter at exactly 10 advances to 11 on any panel close, and at 9 (the moon
+        // panel closed after collecting) to 10; other values are left untouched.
         if (PlayerPrefs.GetInt(upgradeUnlockerString) == 10) {
             PlayerPrefs.SetInt(upgradeUnlockerString, 11);
+        }
+        else if (PlayerPrefs.GetInt(upgradeUnlockerString) == 9) {
+            PlayerPrefs.SetInt(upgradeUnlockerString, 10);
         }
 
         if (onPlanet) {

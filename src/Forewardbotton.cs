@@ -62,8 +62,8 @@ public class ForewardBotton : MonoBehaviour
 		}
 
 		/// <summary>
-		/// Step 6 is set by Exploring when the moon probe arrives. The step stays at 6, so this can
-		/// run again.
+		/// Step 6 is set by Exploring when the moon probe arrives. Once the package is explained the
+		/// tutorial moves on to step 7, starting the drain.
 		/// </summary>
 		public void Foreward2 ()
 		{
@@ -79,6 +79,7 @@ public class ForewardBotton : MonoBehaviour
 						// Turns on the moon collider only once step 6 has been reached.
 						moonCollider.enabled = true;
 						buttonToDeactive2.SetActive (false);
+						PlayerPrefs.SetInt (upgradeUnlockerString, 7);
 				}
 		}
 }

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Shared game state on the "GameData" object, kept across scenes. On planet levels it adds the
-/// resource rate to the planet once per second.
+/// resource rate to the planet once per second and unlocks the shops.
 /// </summary>
 public class GameData : MonoBehaviour {
 
@@ -52,8 +52,14 @@ public class GameData : MonoBehaviour {
         if (planet == null || rpsText == null)
             return;
         decimal rps = getCurrentRPS();
-        planet.GetComponent<Click>().resurces += rps;
+        Click click = planet.GetComponent<Click>();
+        click.resurces += rps;
         rpsText.GetComponent<Text>().text = rps.ToString("n0", LanguageManager.Instance.currentCulture);
+        // The shops unlock at the amounts their locked panels show; a shop the player opened stays unlocked.
+        if (click.resurces >= 15000 || PlayerPrefs.GetInt("mc_tutorial") == 1)
+            mcActive = true;
+        if (click.resurces >= 20000 || PlayerPrefs.GetInt("bank_tutorial") == 1)
+            bankActive = true;
     }
 
     public decimal directGetCurrentRPSWithoutBoost()

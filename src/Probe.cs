@@ -11,6 +11,7 @@ public class Probe : MonoBehaviour {
     public string id;
     public float level;
     private const string countString = "countString";
+    private const string upgradeUnlockerString = "upgradeUnlockerString";
     public string status;
 
     private float timeoutCheck;
@@ -83,9 +84,19 @@ public class Probe : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// Rereads the level after a purchase in the rocket menu. A bought probe is enabled at once, and
+    /// the first one moves the map tutorial from the rocket buttons (step 1) to the close arrows (2).
+    /// </summary>
     public void updateValues()
     {
         level = PlayerPrefs.GetFloat(countString + number);
+        if (PlayerPrefs.GetInt("probe" + number + "bought") != 0)
+        {
+            this.enabled = true;
+            if (PlayerPrefs.GetInt(upgradeUnlockerString) == 1)
+                PlayerPrefs.SetInt(upgradeUnlockerString, 2);
+        }
     }
 
     public float getLevel()

@@ -39,6 +39,11 @@ public class TimeManager : MonoBehaviour
 		_instantiated = true;
 	}
 
+	// Asks the server once at launch; until it answers, GetTimestamp falls back to the device clock.
+	private void Start(){
+		StartCoroutine(NET_SetTimestamp());
+	}
+
 	public void SetInternalTimestamp(){
 		print ("INTERNAL TIMESTAMP");
 		firstGenMoment = Time.unscaledTime;

@@ -41,7 +41,7 @@ public class EncounterTests
     // What an action (a tap or a button, no frame passing) adds to the resources.
     static decimal Gain(Action a) { decimal before = Click.resurces; a(); return Click.resurces - before; }
     static decimal Tap(string name) { return Gain(() => Host.Tap(Play.Find(name))); }
-    static decimal Press(string name) { return Gain(() => Play.Get<Button>(name).onClick.Invoke()); }
+    static decimal Press(string name) { return Gain(() => Assert.True(Host.Press(Play.Get<Button>(name)))); }
 
     // Waits (coarse frames) until the object shows up.
     static bool WaitFor(Func<bool> seen, float seconds, float dt = 0.1f)
@@ -94,18 +94,19 @@ public class EncounterTests
         Assert.True(Played("fx_kaching") && Active("AmazinPack(Clone)"));
         Assert.True(WaitFor(() => Active("AmazinCanvas"), 5, 0.02f));
         AmazinCanvas offer = Play.Get<AmazinCanvas>("AmazinCanvas");
-        Assert.Equal(LanguageManager.Instance.GetLocalizedString("amazin_order_1").ToUpper(), Play.Text("AmazinText"));
-        Assert.Equal(600.ToString("n0"), Play.Text("AmazinResText"));
-        Assert.Equal(600m, Press("AmazinRewardButton"));
-        Assert.False(offer.gameObject.activeSelf);
-
-        // The next packages offer an ad: skipped pays nothing, watched pays the amount (at least 1000) or starts the tap boost.
+        // The offer is rolled at random: it is rolled again until it is the one under test.
         Func<string, bool> roll = key =>
         {
             offer.gameObject.SetActive(true);
             for (int i = 0; i < 50; i++) { offer.rollVideo(); if (offer.testo.text == LanguageManager.Instance.GetLocalizedString(key).ToUpper()) return true; }
             return false;
         };
+        Assert.True(roll("amazin_order_1"));
+        Assert.Equal(600.ToString("n0"), Play.Text("AmazinResText"));
+        Assert.Equal(600m, Press("AmazinRewardButton"));
+        Assert.False(offer.gameObject.activeSelf);
+
+        // The next packages offer an ad: skipped pays nothing, watched pays the amount (at least 1000) or starts the tap boost.
         Assert.True(roll("amazin_order_2"));
         Assert.Equal(1000.ToString("n0"), Play.Text("AmazinResText"));
         UnityEngine.Advertisements.Advertisement.StandInResult = UnityEngine.Advertisements.ShowResult.Skipped;
@@ -131,6 +132,7 @@ public class EncounterTests
         for (int i = 0; i < 10; i++) Play.Tap("areapianeta_0");
         Host.Run(2);
         Assert.True(PlayerPrefs.GetInt("NextSpawnEnemyInTime") <= 0);
+        Play.Press("UpgradeMenuButton");
         Play.Press("BuyItem1");
         Assert.InRange(PlayerPrefs.GetInt("NextSpawnEnemyInTime"), 29, 50);
         Assert.True(WaitFor(() => Monster != null, 51));
@@ -166,6 +168,7 @@ public class EncounterTests
         Assert.Equal(new[] { "Exom", "75/75 hp" }, new[] { Play.Text("MonsterName"), Hp });
         Assert.False(Active("MeteorSpawner") || Active("AmazinUfoBound"));
         Assert.True(Active("WormBattle(Clone)") && Played("mx_battle_2"));
+        Assert.False(Host.Press(Play.Get<Button>("BattleScene")));
         Host.Run(2.5f);
         Assert.True(Play.Get<Button>("BattleScene").interactable);
         for (int i = 0; i < 74; i++) Play.Press("BattleScene");
@@ -173,6 +176,7 @@ public class EncounterTests
         Assert.Equal("-1", Play.Text("DamageText(Clone)"));
         Assert.True(Active("Shot(Clone)"));
         Assert.Equal(1000 + 440 * 5, Press("BattleScene"));
+        Assert.False(Host.Press(Play.Get<Button>("BattleScene")));
         Host.Step();
         Assert.Equal("+" + 3200d.ToString("n0"), Play.Text("ResourceWinText(Clone)"));
         Assert.Equal(30, Count("Gem(Clone)"));
@@ -191,29 +195,24 @@ public class EncounterTests
     [Fact]
     public void PowerUpsComeOnlyWithAnOnlineTimestampAndPayCoinsOrAnAdReward()
     {
-        Play.Start();
-        string server = Host.HostMap["api.redbitgames.com"];
         var closed = new TcpListener(IPAddress.Loopback, 0);
         closed.Start();
-        Host.HostMap["api.redbitgames.com"] = "127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port;
+        string port = "127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port;
         closed.Stop();
+        Play.Start(null, null, port);
         PlayerPrefs.SetInt("mc_tutorial", 1);
         PlayerPrefs.SetInt("Unlocker", 1);
-        Host.LoadScene("Planet2");
-        Host.Step();
         Resume();
         Assert.False(TimeManager.Instance.usingOnlineTimestamp);
         Host.LoadScene("Planet2");
         Assert.False(WaitFor(() => GameObject.FindGameObjectWithTag("PowerUpWin") != null, 121, 0.5f));
 
-        Host.HostMap["api.redbitgames.com"] = server;
-        Resume();
-        Assert.True(TimeManager.Instance.usingOnlineTimestamp);
-        Host.LoadScene("Planet2");
+        // The next launch asks the stand-in server: power-ups come without a pause and resume.
+        Play.Start("Planet2", Play.Save);
         Assert.True(WaitFor(() => GameObject.FindGameObjectWithTag("PowerUpWin") != null, 121, 0.5f));
         // Whichever came, the spawner's other kind joins it, so both are tried.
+        // A tap reaches a power-up made in this very frame only after its Start, as in Unity.
         Host.Send(Play.Find("EnemySpawner"), PowerUp.name == "Parachute(Clone)" ? "InstantiateCoinMonster" : "InstantiateParachute");
-        Host.Step();
         Host.Tap(Play.Find("MonsterFly(Clone)"));
         Host.Step();
         Assert.Equal("1", Play.Text("NumberCoinText"));
@@ -321,6 +320,7 @@ public class EncounterTests
         Host.Tap(Monster);
         Host.Step();
         Assert.Equal("200/200 hp", Hp);
+        Host.Run(2.5f);
         Play.Get<BattleManager>("BattleScene").TimeFinishedBattle();
         Host.Run(2.2f);
         Assert.Equal(0, Play.Get<CanvasGroup>("BattleScene").alpha);

@@ -15,16 +15,18 @@ public class LoadingTests
 {
     static int Now { get { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
 
-    // Resumes the app and steps frames (with real pauses, the request runs on a thread) until TimeManager logs its choice.
-    static string Resume()
+    // Asks (a launch, a resume), then steps frames (with real pauses, the request runs on a thread) until TimeManager
+    // logs its choice.
+    static string Answer(Action ask)
     {
         var log = new StringWriter();
         Host.Log = log;
-        Host.Broadcast("OnApplicationPause", false);
-        for (int i = 0; i < 300 && !log.ToString().Contains(" TIMESTAMP"); i++) { Host.Step(); Thread.Sleep(10); }
+        ask();
+        for (int i = 0; i < 300 && !Regex.IsMatch(log.ToString(), "ONLINE TIMESTAMP|Using internal"); i++) { Host.Step(); Thread.Sleep(10); }
         Host.Log = null;
         return log.ToString();
     }
+    static string Resume() { return Answer(() => Host.Broadcast("OnApplicationPause", false)); }
 
     // A loopback server answering one request with this body; null: a closed port.
     static string Server(string body)
@@ -68,6 +70,11 @@ public class LoadingTests
         p.ActivateScene();
         Host.Step();
         Assert.Equal("Map", Host.ActiveScene);
+
+        // The cut scene plays once: the next launch goes straight to the planet.
+        Play.Start(null, Play.Save);
+        Host.Run(3.1f);
+        Assert.Equal("Planet", Host.ActiveScene);
         Assert.Empty(Host.Errors);
     }
 
@@ -118,18 +125,18 @@ public class LoadingTests
 
         Play.Tap("areapianeta_0");
         Assert.True(PlayerPrefs.HasKey("SaveResources"));
-        Play.Get<Button>("DeletePlayerPrefs").onClick.Invoke();
+        Assert.True(Host.Press(Play.Get<Button>("DeletePlayerPrefs")));
         Assert.False(PlayerPrefs.HasKey("SaveResources"));
         Assert.Empty(Host.Errors);
     }
 
     [Fact]
-    public void TimestampFallsBackToTheDeviceClockThenSyncsWithTheServerOnResume()
+    public void TheLaunchAsksTheTimestampServerAndAResumeSyncsAgain()
     {
         Play.Start("Planet");
         TimeManager tm = TimeManager.Instance;
+        Assert.True(tm.usingOnlineTimestamp);
         Assert.InRange(tm.GetTimestamp(), Now - 2, Now + 2);
-        Assert.False(tm.usingOnlineTimestamp);
 
         Assert.Contains("ONLINE TIMESTAMP", Resume());
         Assert.True(tm.usingOnlineTimestamp);
@@ -146,6 +153,8 @@ public class LoadingTests
         Host.LoadScene("Planet");
         Host.Step();
         Assert.Equal("1,234,567", Play.Text("NumberCoinText"));
+        foreach (NewShopManager row in UnityEngine.Object.FindObjectsOfType<NewShopManager>())
+            if (row.currentShopName == "McShop") Assert.DoesNotContain("BASE_", row.transform.Find("DescriptionText").GetComponent<Text>().text);
 
         // Every key the scripts ask for by name has a text; an unknown key comes back as is.
         string src = AppContext.BaseDirectory;
@@ -229,10 +238,11 @@ public class LoadingTests
     [Fact]
     public void AnUnreachableOrInvalidTimestampServerKeepsTheInternalTime()
     {
-        Play.Start("Planet");
+        Assert.Contains("Using internal timestamp", Answer(() => Play.Start("Planet", null, Server(null))));
         TimeManager tm = TimeManager.Instance;
-        tm.GetTimestamp();
-        foreach (string body in new[] { null, "<html>busy</html>", "{\"errors\":[{\"code\":5,\"description\":\"Try%20later\"}],\"timestamp\":1000}" })
+        Assert.False(tm.usingOnlineTimestamp);
+        Assert.InRange(tm.GetTimestamp(), Now - 2, Now + 2);
+        foreach (string body in new[] { "<html>busy</html>", "{\"errors\":[{\"code\":5,\"description\":\"Try%20later\"}],\"timestamp\":1000}" })
         {
             Host.HostMap["api.redbitgames.com"] = Server(body);
             Assert.Contains("INTERNAL TIMESTAMP", Resume());

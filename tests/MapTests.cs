@@ -36,6 +36,8 @@ public class MapTests
 
     static decimal MapResources { get { return Play.Get<Click>("ResourcesCounter").resurces; } }
 
+    static int Step { get { return PlayerPrefs.GetInt("upgradeUnlockerString"); } }
+
     // Taps a tile and presses its explore button.
     static void Explore(string tile, string button = "Explore (1)") { Play.Tap(tile); Play.Press(button); }
 
@@ -67,23 +69,31 @@ public class MapTests
         Explore("None2");
         Assert.Equal("NO PROBE AVAILABLE", At("None2/CanvasInstatiatorNone/Explore (1)/Text"));
         Assert.Equal(0, PlayerPrefs.GetInt("102"));
+        Play.Press("CloseExploreNone2");
 
         Play.Press("RocketButton");
-        Host.Step();
         Play.Press("BuyProbe1");
         Assert.Equal(2500m, MapResources);
         Assert.Equal("1", At("BuyProbe1/Level"));
         Assert.True(Active("BuyProbe1/Probe1Icon"));
+        Play.Press("RocketButton");
 
-        Play.Start("Map", Play.Save);
         Explore("None2");
         Assert.Equal(1, PlayerPrefs.GetInt("102"));
         Assert.Equal("NO PROBE AVAILABLE", At("None2/CanvasInstatiatorNone/Explore (1)/Text"));
+        // The arrival turns the tiles back on, but not under the open rocket menu.
+        Play.Press("RocketButton");
         Host.Run(605, 5);
         Assert.Equal(4, PlayerPrefs.GetInt("102"));
+        Assert.False(Tappable("None3"));
+        Play.Press("RocketButton");
+        Assert.True(Tappable("None3"));
         Assert.Equal(0, PlayerPrefs.GetInt("probeLeft"));
         Assert.False(Active("None2/CanvasInstatiatorNone"));
         Assert.Equal("READY", Play.Get<Probe>("Sonda1").getStatus());
+
+        Play.Start("Map", Play.Save);
+        Assert.True(Play.Get<Probe>("Sonda1").enabled);
         Assert.Empty(Host.Errors);
     }
 
@@ -137,23 +147,59 @@ public class MapTests
     }
 
     [Fact]
-    public void TheMapTutorialMovesOnWithTheRocketMenuAndTheMoonProbe()
+    public void TheMapTutorialGoesFromTheRocketMenuThroughTheMoonToItsEnd()
     {
-        Map(0, 1, 2);
+        // A new player: taps, the planet's tutorial buttons, one income item, then the map.
+        Play.Start("Planet");
+        while (Play.Resources < 1100) Play.Tap("areapianeta_0");
+        Play.Press("Foreward");
+        Play.Press("Foreward1");
+        Play.Press("UpgradeMenuButton");
+        Play.Press("BuyItem1");
+        Play.Press("CloseUpgradeMenu");
+        Play.Press("GoToMap");
+        Host.Step();
+        Assert.Equal(1, Step);
+        Assert.False(Tappable("BackPlanet"));
+
+        Play.Press("RocketButton");
+        Play.Press("BuyProbe1");
+        Assert.Equal(2, Step);
         Assert.True(Active("TutorialMap/closeArrowLeft"));
         Play.Press("RocketButton");
-        Play.Press("RocketButton");
-        Assert.Equal(3, PlayerPrefs.GetInt("upgradeUnlockerString"));
+        Assert.Equal(3, Step);
         Assert.True(Active("TutorialMap/moonArrowLeft") && Active("TutorialMap/notifica2"));
         Assert.False(Tappable("None1"));
         Assert.True(Tappable("Moon"));
 
         Explore("Moon");
-        Assert.Equal(4, PlayerPrefs.GetInt("upgradeUnlockerString"));
+        Assert.Equal(4, Step);
         Assert.True(Active("TutorialMap/probeBlock") && !Active("TutorialMap/notifica2"));
         Host.Run(70, 5);
-        Assert.Equal(6, PlayerPrefs.GetInt("upgradeUnlockerString"));
+        Assert.Equal(6, Step);
         Assert.True(Active("TutorialMap/notifica3"));
+
+        Play.Press("Foreward2");
+        Assert.Equal(7, Step);
+        Play.Tap("MoonBody");
+        Play.Press("StartDrainButton");
+        Assert.Equal(8, Step);
+        Host.Run(60, 5);
+        Play.Press("ButtonTake");
+        Assert.Equal(9, Step);
+        Play.Press("CloseMoon");
+        Assert.Equal(10, Step);
+        Assert.True(Active("TutorialMap/notifica6"));
+        Play.Press("CloseNotifica6");
+        Assert.Equal(12, Step);
+        Assert.True(Tappable("BackPlanet") && Tappable("None1"));
+
+        // Past the tutorial the map warns of a monster.
+        for (int i = 0; i < 400 && Play.Find("MessageMonster").transform.childCount == 0; i += 10) Host.Run(10, 2);
+        Assert.Equal(1, Play.Find("MessageMonster").transform.childCount);
+        Play.Press("BackPlanet");
+        Host.Step();
+        Assert.Equal("Planet", Host.ActiveScene);
         Assert.Empty(Host.Errors);
     }
 
@@ -170,6 +216,8 @@ public class MapTests
         Host.Run(wait + 2.5f, 2);
         Assert.InRange(PlayerPrefs.GetInt("CurrentMonsterID"), 1, 6);
         Assert.Equal(1, Play.Find("MessageMonster").transform.childCount);
+        Play.Press("NotificationMonster(Clone)");
+        Assert.Equal(0, Play.Find("MessageMonster").transform.childCount);
         Text rps = Play.Get<Text>("ResourcePerSecond");
         bool red = false, white = false;
         for (int i = 0; i < 10; i++) { Host.Run(0.1f); red |= rps.color == Color.red; white |= rps.color == Color.white; }

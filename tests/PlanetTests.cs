@@ -67,6 +67,7 @@ public class PlanetTests
     public void IncomeUpgradeAddsHelpersHousesAndIncomeThatComeBack()
     {
         Launch(128);
+        Play.Press("UpgradeMenuButton");
         Play.Press("BuyItem2");
         Assert.Equal(68m, Play.Resources);
         Assert.True(Active("Helper2_1") && Active("house2") && Active("Clouds") && !Active("house1"));
@@ -93,6 +94,7 @@ public class PlanetTests
     public void TapPowerUpgradeDoublesTheTapValueAndIsRestored()
     {
         Launch(49);
+        Play.Press("UpgradeMenuButton");
         Play.Press("BuyTapUpgrade");
         Assert.Equal(49m, Play.Resources);
         Assert.True(Played("fx_no_buy"));
@@ -120,6 +122,7 @@ public class PlanetTests
         Play.Press("CloseUpgradeMenu");
         Assert.True(menu.alpha == 0 && !menu.interactable && !Active("InputBlock"));
 
+        Play.Press("UpgradeMenuButton");
         Play.Press("BuyItem7");
         Play.Press("ActivePanel");
         Assert.True(Active("UI1") && !Active("UI2") && !Active("ThunderIcon"));
@@ -198,6 +201,7 @@ public class PlanetTests
     public void ItemAndMultiplierCostsGrowWithLevelAndAreRestored()
     {
         Launch(1000);
+        Play.Press("UpgradeMenuButton");
         for (int i = 0; i < 3; i++) Play.Press("BuyItem1");
         Assert.Equal(1000m - 10m - 11.5m - 13.225m, Play.Resources);
         Assert.Equal("15", Sub("BuyItem1", "Cost"));
@@ -217,6 +221,7 @@ public class PlanetTests
     public void IncomePerSecondSumsItemsAndFollowsTheRpsBoost()
     {
         Launch(81.5m);
+        Play.Press("UpgradeMenuButton");
         Play.Press("BuyItem1");
         Play.Press("BuyItem1");
         Play.Press("BuyItem2");

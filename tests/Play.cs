@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,11 +11,14 @@ public static class Play
 {
     public static string Save;
 
-    /// <summary>A fresh save (or the given one); loads LoadingScreen, then the scene when one is named.</summary>
-    public static void Start(string scene = null, string save = null)
+    /// <summary>A fresh save (or the given one); loads LoadingScreen, then the scene when one is named. With the
+    /// stand-in timestamp server, frames of no time (with real pauses: the request runs on a thread) pass until the
+    /// launch's request has its answer.</summary>
+    public static void Start(string scene = null, string save = null, string timestampServer = null)
     {
         Save = save ?? Path.GetTempFileName();
-        Boot.Start(Save);
+        Boot.Start(Save, timestampServer);
+        for (int i = 0; i < 300 && timestampServer == null && !TimeManager.Instance.usingOnlineTimestamp; i++) { Host.Step(0); Thread.Sleep(5); }
         if (scene != null) Host.LoadScene(scene);
         Host.Step();
     }
@@ -26,8 +30,8 @@ public static class Play
         return go;
     }
     public static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
-    public static void Tap(string name) { Host.Tap(Find(name)); Host.Step(); }
-    public static void Press(string name) { Get<Button>(name).onClick.Invoke(); Host.Step(); }
+    public static void Tap(string name) { Assert.True(Host.Tap(Find(name)), name + " takes no tap"); Host.Step(); }
+    public static void Press(string name) { Assert.True(Host.Press(Get<Button>(name)), name + " is not interactable"); Host.Step(); }
     public static string Text(string name) { return Get<Text>(name).text; }
     public static decimal Resources { get { return Get<Click>("areapianeta_0").resurces; } }
 }

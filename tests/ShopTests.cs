@@ -32,11 +32,24 @@ public class ShopTests
         Play.Press("ButtonBuy");
     }
 
-    [Fact]
-    public void McShopTutorialGivesCoinsThatBuyATapBoost()
+    // On stage 1, just below the shop's amount: its button shows the locked panel with the amount; one tap reaches it,
+    // and then the button runs the shop's tutorial.
+    static void Unlock(string shop, decimal amount, string shown)
     {
-        Play.Start("Planet2");
-        Play.Press("McShopButton");
+        Launch("Planet", 0, amount - 1);
+        Host.Run(1.5f);
+        Play.Press(shop + "ShopButton");
+        Assert.Equal(shown, Play.Find("PanelNewShopDeactive" + shop).transform.Find("CostText").GetComponent<Text>().text);
+        Play.Press("ButtonClose");
+        Play.Tap("areapianeta_0");
+        Host.Run(1.5f);
+        Play.Press(shop + "ShopButton");
+    }
+
+    [Fact]
+    public void McShopOpensAt15000WithATutorialWhoseCoinsBuyATapBoost()
+    {
+        Unlock("Mc", 15000, "15.000");
         Assert.Equal(0f, Alpha("McShop"));
         Assert.Contains("Welcome to McSpace", Play.Find("TutorialMc").GetComponentInChildren<Text>().text);
         Play.Press("ButtonClose");
@@ -62,14 +75,20 @@ public class ShopTests
         Assert.Equal("30", Play.Text("NumberCoinText"));
         Assert.Equal(0f, Alpha("McShop"));
         Assert.Equal(10m, TapGain());
+
+        // Once opened, the shop stays open on a later launch whatever the resources.
+        SaveManager.sm.SetSaveResources(0);
+        Play.Start("Planet", Play.Save);
+        Host.Run(1.5f);
+        Play.Press("McShopButton");
+        Assert.Equal(1f, Alpha("McShop"));
         Assert.Empty(Host.Errors);
     }
 
     [Fact]
-    public void BankShopListsPacksWithStorePricesAndAnUnpaidPurchaseGivesNoCoins()
+    public void BankShopOpensAt20000AndListsPacksWithStorePricesAndAnUnpaidPurchaseGivesNoCoins()
     {
-        Play.Start("Planet2");
-        Play.Press("BankShopButton");
+        Unlock("Bank", 20000, "20.000");
         Assert.Contains("bank", Play.Find("TutorialBank").GetComponentInChildren<Text>().text);
         Play.Press("ButtonClose");
         Assert.Equal(50, CoinManagerScript.cm.GetCoin());
@@ -99,6 +118,7 @@ public class ShopTests
         Play.Start("Planet", Play.Save);
         Host.Run(1.5f);
         Play.Press("Warning");
+        Assert.Null(GameObject.Find("Warning"));
         Assert.Equal("A PROBE HAS FINISHED ITS TRIP!", Play.Text("NotificationText"));
         Assert.False(Play.Get<BoxCollider2D>("areapianeta_0").enabled);
         Play.Press("NotificationClose");
@@ -123,6 +143,7 @@ public class ShopTests
     public void EachBoostKindWorksUntilItsTimeIsUp()
     {
         Launch("Planet2", 1000, 1000, "mc_tutorial");
+        Play.Press("UpgradeMenuButton");
         Play.Press("BuyItem2");
         Host.Run(1);
         Assert.Equal("5", Play.Text("ResourcePerSecond"));
@@ -147,7 +168,7 @@ public class ShopTests
         Play.Press("McShopButton");
         Play.Press("MilkyShake");
         start = Play.Resources;
-        Play.Get<Button>("ButtonBuy").onClick.Invoke();
+        Assert.True(Host.Press(Play.Get<Button>("ButtonBuy")));
         Assert.Equal(start + 5 * 36000, Play.Resources);
         Host.Run(3);
         Assert.StartsWith("+", Play.Text("TextResEarn(Clone)"));

@@ -296,6 +296,13 @@ namespace UnityEngine
             foreach (Component c in list) if (On(c)) Safe(c, message);
         }
 
+        // Start runs before a behaviour's first Update and before its object takes any input.
+        internal static void StartPending()
+        {
+            foreach (MonoBehaviour mb in Live().OfType<MonoBehaviour>())
+                if (!mb.started && !mb.destroyed && mb.enabled && mb.go.activeInHierarchy) { mb.started = true; Safe(mb, "Start"); }
+        }
+
         internal static void Step(float dt)
         {
             frame++;
@@ -304,9 +311,7 @@ namespace UnityEngine
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Input.BeginFrame();
-            List<Component> live = Live();
-            foreach (MonoBehaviour mb in live.OfType<MonoBehaviour>())
-                if (!mb.started && !mb.destroyed && mb.enabled && mb.go.activeInHierarchy) { mb.started = true; Safe(mb, "Start"); }
+            StartPending();
             fixedClock += Time.deltaTime;
             float realDelta = Time.deltaTime;
             List<Component> physics = fixedClock >= Time.fixedDeltaTime ? Live() : null;
@@ -317,7 +322,7 @@ namespace UnityEngine
                 Each(physics, "FixedUpdate");
             }
             Time.deltaTime = realDelta;
-            live = Live().Where(b => !(b is MonoBehaviour m) || m.started).ToList();
+            List<Component> live = Live().Where(b => !(b is MonoBehaviour m) || m.started).ToList();
             Each(live, "Update");
             foreach (GameObject g in SceneObjects())
                 foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
@@ -408,10 +413,25 @@ namespace UnityEngine
             float end = Time.unscaledTime + seconds - dt / 2;
             do Engine.Step(dt); while (Time.unscaledTime < end);
         }
-        /// <summary>A tap on the object: OnMouseDown reaches it only through an enabled collider, as in Unity.</summary>
-        public static void Tap(GameObject go)
+        /// <summary>A tap on the object: OnMouseDown reaches it only through an enabled collider, after the pending
+        /// Starts, as in Unity. False when the tap is refused.</summary>
+        public static bool Tap(GameObject go)
         {
-            if (go != null && go.components.Any(c => c is Collider2D col && col.enabled)) Send(go, "OnMouseDown");
+            if (go == null || !go.activeInHierarchy || !go.components.Any(c => c is Collider2D col && col.enabled)) return false;
+            Engine.StartPending();
+            Send(go, "OnMouseDown");
+            return true;
+        }
+        /// <summary>A press on the button: as in Unity, only an active, enabled, interactable button under CanvasGroups that
+        /// are interactable and block raycasts takes it, after the pending Starts. False when the press is refused.</summary>
+        public static bool Press(UI.Button button)
+        {
+            if (button == null || !Engine.On(button) || !button.interactable) return false;
+            for (Transform t = button.transform; t != null; t = t.parent)
+                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && (!g.interactable || !g.blocksRaycasts)) return false;
+            Engine.StartPending();
+            button.onClick.Invoke();
+            return true;
         }
         public static void Send(GameObject go, string message, params object[] args)
         {
