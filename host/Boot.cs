@@ -1,5 +1,5 @@
-// The start: registers the scenes, runs the timestamp server stand-in (or points at the given server) and opens the
-// first scene.
+// The start: registers the scenes, runs the timestamp server stand-in (or points at the given server), opens the
+// first scene and lets the launch's timestamp request be answered.
 using UnityEngine;
 
 public static class Boot
@@ -17,5 +17,7 @@ public static class Boot
         Host.LoadScene("LoadingScreen");
         // One frame of no time: the kept objects start (as on the first frame), so any scene can be loaded next.
         Host.Step(0);
+        // The launch's timestamp request is answered within the loading screen's 3 real seconds, as on a device.
+        Host.AwaitRequests(3);
     }
 }

@@ -285,8 +285,11 @@ public static class MapScenes
             it.activateGameobject1 = Go("Probe" + p + "Icon", b.transform, false);
             it.anim = b.gameObject.AddComponent<Animator>();
         }
-        // The planet's income items, so the rate (MonsterMapManagerScript) is known here too.
-        PlanetScenes.IncomeItems(Go("PlanetIncome", null), click);
+        // The planet's income items, so the rate (GameData, MonsterMapManagerScript) is known here too; nothing shows
+        // them, so they take no press.
+        GameObject income = Go("PlanetIncome", null);
+        PlanetScenes.Hide(income.AddComponent<CanvasGroup>());
+        PlanetScenes.IncomeItems(income, click);
 
         // Map tutorial: its hints and blockers are plain objects named after its fields.
         TutorialMap tm = Go("TutorialMap", null).AddComponent<TutorialMap>();

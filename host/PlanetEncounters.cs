@@ -71,6 +71,17 @@ public static class PlanetEncounters
 
     static AudioClip Clip(string name) { return Resources.Load<AudioClip>(name); }
 
+    // An animation clip whose events send these methods to the animator's object at these times, once or every loop.
+    static AnimationClip Animation(string name, float length, bool loop, params (string method, float time)[] events)
+    {
+        var clip = new AnimationClip { name = name, length = length, wrapMode = loop ? WrapMode.Loop : WrapMode.Once };
+        foreach (var (method, time) in events) clip.AddEvent(new AnimationEvent { functionName = method, time = time });
+        return clip;
+    }
+
+    // The animator's controller: its states are these clips, the first one the default.
+    static RuntimeAnimatorController Controller(params AnimationClip[] clips) { return new RuntimeAnimatorController { name = clips[0].name, animationClips = clips }; }
+
     static Type Game(string name) { return typeof(Click).Assembly.GetType(name); }
 
     public static void Register()
@@ -96,7 +107,14 @@ public static class PlanetEncounters
             g.AddComponent(Game(m + "Manager"));
             GameObject b = Prefab("MonsterBattle/" + m + "Battle", m + "Battle", typeof(Image), typeof(Animator), typeof(AudioSource));
             if (Game("PlayAudio" + m) != null) b.AddComponent(Game("PlayAudio" + m));
+            // The clips' events: Chuchu's walk cycle moves it in steps; the battle pictures' idle cycles make their sounds
+            // (the worm's picture takes its stage's controller, below).
+            if (m == "Chuchu") g.GetComponent<Animator>().runtimeAnimatorController = Controller(Animation("ChuchuWalk", 1, true, ("ChangeCanMove", 0.2f), ("ChangeCanMove", 0.8f)));
+            if (m == "Alien") b.GetComponent<Animator>().runtimeAnimatorController = Controller(Animation("AlienIdle", 3, true, ("PlaySoundIdleAlien", 1.5f)));
+            if (m == "Dragon") b.GetComponent<Animator>().runtimeAnimatorController = Controller(Animation("DragonIdle", 1, true, ("PlaySoundIdleDragon", 0), ("PlaySoundWingDragon", 0.5f)));
         }
+        for (int n = 1; n <= 4; n++)
+            Host.RegisterAsset("Animations/Worms/Worm_" + n + "/WormBattle" + n, Controller(Animation("WormBattle" + n, 3, true, ("PlaySoundIdleWorm", 1.5f))));
         GameObject tutorial = Prefab("NotificationMonster/TutorialMonster", "TutorialMonster", typeof(Image));
         Btn("TutorialMonsterOk", tutorial.transform, tutorial.AddComponent<DestroyTutorialMonster>().Destroy);
         Prefab("Objects/BreakingObject", "BreakingObject", typeof(SpriteRenderer));
@@ -178,6 +196,10 @@ public static class PlanetEncounters
         cg.alpha = 0; cg.interactable = false; cg.blocksRaycasts = false;
         Button fire = battle.AddComponent<Button>();
         BattleManager bm = battle.AddComponent<BattleManager>();
+        // The fire button's Animation transition: its "Normal" state, entered once the fade-in makes it interactable, ends
+        // the battle after the monsters' battleDuration (120 s); "Disabled" (a win, an escape, the time-out) stops it.
+        fire.transition = Selectable.Transition.Animation;
+        battle.AddComponent<Animator>().runtimeAnimatorController = Controller(Animation("Disabled", 1, false), Animation("Normal", 120, false, ("TimeFinishedBattle", 120)));
         fire.onClick.AddListener(bm.DamageMonster);
         Transform t = battle.transform, bar = Go("HealthBar", t).transform;
         Go("RedBar", bar, typeof(Image));

@@ -112,7 +112,7 @@ public static class PlanetScenes
         AudioSource src = audio.AddComponent<AudioSource>();
         src.clip = Clip("mx_cut_scene_1"); src.playOnAwake = false; src.loop = true;
         MovementImagePlanetDestr m = image.AddComponent<MovementImagePlanetDestr>();
-        m.speed = 4;
+        m.speed = 9;
         m.gameObjectsToActiveAtStart = new[] { ship };
         m.gameObjectsToActiveAtEnd = new[] { blocked };
         m.gameObjectsToDeactiveAtEnd = new[] { frame };
@@ -332,5 +332,5 @@ public static class PlanetScenes
         Prefab("AutoClick", Go("AutoClick", null, true, typeof(SpriteRenderer), typeof(Animator)));
     }
 
-    static void Hide(CanvasGroup g) { g.alpha = 0; g.interactable = false; g.blocksRaycasts = false; }
+    public static void Hide(CanvasGroup g) { g.alpha = 0; g.interactable = false; g.blocksRaycasts = false; }
 }

@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Shared game state on the "GameData" object, kept across scenes. On planet levels it adds the
-/// resource rate to the planet once per second and unlocks the shops.
+/// Shared game state on the "GameData" object, kept across scenes. On planet and map levels it adds
+/// the resource rate to the scene's resources once per second and unlocks the shops.
 /// </summary>
 public class GameData : MonoBehaviour {
 
@@ -35,24 +35,24 @@ public class GameData : MonoBehaviour {
         SceneManager.sceneLoaded -= OnLevelLoaded;
     }
 
-    // The per-second income restarts one second after each planet load, once the ItemManagers
-    // have read their counts.
+    // The per-second income restarts one second after each planet or map load, once the
+    // ItemManagers have read their counts.
     void OnLevelLoaded(Scene scene, LoadSceneMode mode)
     {
         invalidateCachedValues();
         CancelInvoke("AddResourcesPerSecond");
-        if (levelIsPlanet(scene.name))
+        if (levelIsPlanet(scene.name) || levelIsMap(scene.name))
             InvokeRepeating("AddResourcesPerSecond", 1, 1);
     }
 
+    // The scene's Click holds its resources: the planet's on a planet, the counter's on a map.
     void AddResourcesPerSecond()
     {
-        GameObject planet = GameObject.Find("areapianeta_0");
+        Click click = FindObjectOfType<Click>();
         GameObject rpsText = GameObject.Find("ResourcePerSecond");
-        if (planet == null || rpsText == null)
+        if (click == null || rpsText == null)
             return;
         decimal rps = getCurrentRPS();
-        Click click = planet.GetComponent<Click>();
         click.resurces += rps;
         rpsText.GetComponent<Text>().text = rps.ToString("n0", LanguageManager.Instance.currentCulture);
         // The shops unlock at the amounts their locked panels show; a shop the player opened stays unlocked.

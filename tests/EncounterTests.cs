@@ -278,10 +278,13 @@ public class EncounterTests
     [Fact]
     public void BattleTapsAndTheLaserLowerHealthUntilItOverheatsAndEscapesKeepTheMonster()
     {
-        Visit(2, 90, ("ResetNumbers", 3));
+        Visit(2, 300, ("ResetNumbers", 3));
         Host.Run(2.1f);
+        Host.AudioLog.Clear();
         Host.Tap(Monster);
         Host.Run(2.5f);
+        // The alien's battle picture makes its idle sound as its clip plays.
+        Assert.Contains(Host.AudioLog, c => c.StartsWith("fx_alien_idle"));
         Image health = Play.Find("BattleScene").transform.Find("HealthBar/RedBar").GetComponent<Image>(), charge = Play.Get<Image>("WhiteBar");
         Play.Press("BattleScene");
         Assert.Equal("199/200 hp", Hp);
@@ -313,16 +316,17 @@ public class EncounterTests
         Host.Run(6);
         Assert.Equal(1, charge.fillAmount);
 
-        // Escape keeps the monster on the planet; a new battle starts at full health; the time-out also returns.
+        // Escape keeps the monster on the planet; a new battle starts at full health; left alone, it ends 120 s after its
+        // fade-in.
         Play.Press("EscapeBattleButton");
         Assert.Equal(0, Play.Get<CanvasGroup>("BattleScene").alpha);
         Assert.True(Active("MeteorSpawner") && Monster.GetComponent<BoxCollider2D>().enabled);
         Host.Tap(Monster);
         Host.Step();
         Assert.Equal("200/200 hp", Hp);
-        Host.Run(2.5f);
-        Play.Get<BattleManager>("BattleScene").TimeFinishedBattle();
-        Host.Run(2.2f);
+        Host.Run(120);
+        Assert.Equal(1, Play.Get<CanvasGroup>("BattleScene").alpha);
+        Host.Run(4.5f);
         Assert.Equal(0, Play.Get<CanvasGroup>("BattleScene").alpha);
         Assert.NotNull(Monster);
 
@@ -337,6 +341,14 @@ public class EncounterTests
     [Fact]
     public void AMonsterEscapesWhenItsTimeIsUpAndCthulhuBringsAndTakesAwayItsSkyAndMusic()
     {
+        // Chuchu walks in steps, as its walk cycle lets it, and stays on the screen.
+        Visit(5, 60);
+        Host.Run(1);
+        float x = Monster.transform.localPosition.x;
+        Host.Run(3);
+        Assert.NotEqual(x, Monster.transform.localPosition.x);
+        Assert.InRange(Monster.transform.localPosition.x, -3f, 3f);
+
         Visit(4, 2);
         AudioSource planetMusic = Play.Get<AudioSource>("AudioSourceMainPlanet");
         SpriteRenderer sky = Play.Get<SpriteRenderer>("redBackground");

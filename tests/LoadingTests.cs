@@ -88,9 +88,11 @@ public class LoadingTests
         Host.Run(1.5f);
         Assert.StartsWith("OUR HOME", Play.Text("CutSceneText"));
         Assert.Contains("fx_type", Host.AudioLog);
-        Host.Run(5);
+        Host.Run(12.5f);
         Assert.True(ship.activeSelf);
-        Host.Run(3);
+        Host.Run(1.5f);
+        Assert.Equal("NOW WE MUST BUILD A NEW HOME AMONG THE STARS.", Play.Text("CutSceneText"));
+        Host.Run(1.5f);
         Assert.True(ship.GetComponent<Animator>().GetBool("Helmet"));
         Assert.True(Play.Find("HelmetText") != null);
         Host.Run(10);
@@ -153,14 +155,19 @@ public class LoadingTests
         Host.LoadScene("Planet");
         Host.Step();
         Assert.Equal("1,234,567", Play.Text("NumberCoinText"));
+        // Every key the scripts ask for (by name, or a shop row's "base_" and "offer_" ones) has a text; an unknown key
+        // comes back as is.
+        var keys = new System.Collections.Generic.List<string>();
         foreach (NewShopManager row in UnityEngine.Object.FindObjectsOfType<NewShopManager>())
-            if (row.currentShopName == "McShop") Assert.DoesNotContain("BASE_", row.transform.Find("DescriptionText").GetComponent<Text>().text);
-
-        // Every key the scripts ask for by name has a text; an unknown key comes back as is.
+            if (row.currentShopName == "McShop")
+            {
+                Assert.DoesNotContain("BASE_", row.transform.Find("DescriptionText").GetComponent<Text>().text);
+                keys.AddRange(new[] { "base_" + row.name, "offer_" + row.name });
+            }
         string src = AppContext.BaseDirectory;
         while (!Directory.Exists(Path.Combine(src, "src", "Resources"))) src = Path.GetDirectoryName(src);
-        var keys = Directory.GetFiles(Path.Combine(src, "src"), "*.cs").SelectMany(f => Regex.Matches(File.ReadAllText(f),
-            "GetLocalizedString\\(\"(\\w+)\"\\)").Select(m => m.Groups[1].Value)).Distinct().ToList();
+        keys.AddRange(Directory.GetFiles(Path.Combine(src, "src"), "*.cs").SelectMany(f => Regex.Matches(File.ReadAllText(f),
+            "GetLocalizedString\\s*\\(\\s*\"(\\w+)\"\\s*\\)").Select(m => m.Groups[1].Value)));
         Assert.True(keys.Count > 30);
         foreach (string k in keys) Assert.NotEqual(k, LanguageManager.Instance.GetLocalizedString(k));
         Assert.Equal("no_such_text", LanguageManager.Instance.GetLocalizedString("no_such_text"));

@@ -211,6 +211,12 @@ public class MapTests
         Assert.Equal(0, PlayerPrefs.GetInt("CurrentMonsterID"));
 
         Map(save: () => PlayerPrefs.SetFloat("shop2", 1));
+        // The rate shows here and the resources grow by it; the planet's income items, unseen here, take no press.
+        decimal start = MapResources;
+        Host.Run(3.5f);
+        Assert.Equal("1", Play.Text("ResourcePerSecond"));
+        Assert.Equal(start + 3, MapResources);
+        Assert.False(Host.Press(Play.Get<Button>("BuyItem1")));
         int wait = PlayerPrefs.GetInt("NextSpawnEnemyInTime");
         Assert.InRange(wait, 119, 180);
         Host.Run(wait + 2.5f, 2);

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,14 +10,11 @@ public static class Play
 {
     public static string Save;
 
-    /// <summary>A fresh save (or the given one); loads LoadingScreen, then the scene when one is named. With the
-    /// stand-in timestamp server, frames of no time (with real pauses: the request runs on a thread) pass until the
-    /// launch's request has its answer.</summary>
+    /// <summary>A fresh save (or the given one); loads LoadingScreen, then the scene when one is named.</summary>
     public static void Start(string scene = null, string save = null, string timestampServer = null)
     {
         Save = save ?? Path.GetTempFileName();
         Boot.Start(Save, timestampServer);
-        for (int i = 0; i < 300 && timestampServer == null && !TimeManager.Instance.usingOnlineTimestamp; i++) { Host.Step(0); Thread.Sleep(5); }
         if (scene != null) Host.LoadScene(scene);
         Host.Step();
     }

@@ -187,6 +187,7 @@ public class ShopTests
     {
         Launch("Planet2", 100, 0, "mc_tutorial");
         Buy("LunarFries");
+        Buy("GalaxyBurger");
         Play.Press("GoToMap");
         Host.Run(1);
         Assert.Equal("Map2", Host.ActiveScene);
@@ -194,6 +195,11 @@ public class ShopTests
         Host.Run(1);
         Assert.Equal("Planet2", Host.ActiveScene);
         Assert.Equal(10m, TapGain());
+        // The auto taps, running at the load, go on on the new planet.
+        decimal start = Play.Resources;
+        Host.Run(1);
+        Assert.InRange(Play.Resources - start, 50m, 120m);
+        Assert.Empty(Host.Errors);
 
         Play.Start("Planet2", Play.Save);
         Assert.Equal(10m, TapGain());

@@ -55,9 +55,20 @@ namespace UnityEngine
 
     public class ParticleSystem : Component { }
 
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+
+    public sealed class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+    }
+
     public class AnimationClip : Object
     {
         public float length = 1f;
+        public WrapMode wrapMode;
+        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+        public void AddEvent(AnimationEvent e) => events.Add(e);
     }
 
     public class RuntimeAnimatorController : Object
@@ -90,12 +101,35 @@ namespace UnityEngine
         }
         public void SetBool(string n, bool v) => bools.GetOrCreateValue(this)[n] = v;
         public bool GetBool(string n) => bools.GetOrCreateValue(this).TryGetValue(n, out bool v) && v;
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { state = stateName; }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
+        AnimationClip playing;
+        float at;
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
+        {
+            state = stateName;
+            playing = Current();
+            at = normalizedTime * playing.length;
+        }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = Current().length }; }
+        AnimationClip Current()
         {
             AnimationClip[] c = runtimeAnimatorController.animationClips;
-            AnimationClip clip = Array.Find(c, x => x.name == state) ?? c[0];
-            return new AnimatorStateInfo { length = clip.length };
+            return Array.Find(c, x => x.name == state) ?? c[0];
+        }
+        // The clip's part: the current state's clip runs while the animator is on, at its speed, and sends each event to
+        // its object (SendMessage) as the event's time passes; a looping clip starts over at its end.
+        void Update()
+        {
+            AnimationClip clip = Current();
+            if (clip != playing) { playing = clip; at = 0; }
+            float to = at + Time.deltaTime * speed;
+            for (bool again = true; again;)
+            {
+                foreach (AnimationEvent e in clip.events.ToArray())
+                    if (e.time >= at && e.time < to) gameObject.SendMessage(e.functionName);
+                again = clip.wrapMode == WrapMode.Loop && clip.length > 0 && to >= clip.length;
+                if (again) { at = 0; to -= clip.length; }
+            }
+            at = to;
         }
     }
 

@@ -170,7 +170,8 @@ namespace UnityEngine
             return v;
         }
 
-        // As the scene file would load them: serialized strings, arrays and lists are never null.
+        // As the scene file would load them: serialized strings, arrays and lists are never null. Unity serializes arrays
+        // and lists only of the types it serializes (not decimal, not an interface): those stay null.
         internal static void Serialized(Component c)
         {
             for (Type t = c.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
@@ -179,9 +180,20 @@ namespace UnityEngine
                     {
                         Type ft = f.FieldType;
                         if (ft == typeof(string)) f.SetValue(c, "");
-                        else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-                        else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                        else if (ft.IsArray && Serializes(ft.GetElementType())) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                        else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serializes(ft.GetGenericArguments()[0])) f.SetValue(c, Activator.CreateInstance(ft));
                     }
+        }
+        static bool Serializes(Type t)
+        {
+            return t == typeof(string) || t.IsPrimitive || t.IsEnum || typeof(Object).IsAssignableFrom(t)
+                || t.IsSerializable && !t.IsInterface && (t.Namespace == null || !t.Namespace.StartsWith("System"));
+        }
+
+        // A coroutine waits on a request (a WWW) that runs on a thread and has no answer yet.
+        internal static bool AwaitingRequest()
+        {
+            return SceneObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).Any(mb => mb.routines.Any(c => !c.done && c.wait is WWW w && !w.isDone));
         }
 
         // A script's exception is logged and the frame goes on, as in Unity; the host keeps them in Host.Errors.
@@ -408,6 +420,15 @@ namespace UnityEngine
         public static void LoadScene(string name) { Engine.LoadScene(name); }
         public static string ActiveScene { get { return SceneManager.active.name; } }
         public static void Step(float dt = 0.02f) { Engine.Step(dt); }
+        /// <summary>Real time passes (at most the given seconds) while a coroutine waits on a request that runs on a thread;
+        /// then a frame of no time hands it the answer. On a device a loading screen's seconds are real, so a quick answer
+        /// is in before the next scene starts.</summary>
+        public static void AwaitRequests(float realSeconds)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (Engine.AwaitingRequest() && clock.Elapsed.TotalSeconds < realSeconds) System.Threading.Thread.Sleep(5);
+            Engine.Step(0);
+        }
         public static void Run(float seconds, float dt = 0.02f)
         {
             float end = Time.unscaledTime + seconds - dt / 2;

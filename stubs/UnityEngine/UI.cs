@@ -61,10 +61,34 @@ namespace UnityEngine.UI
         public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
     }
 
-    public class Button : MonoBehaviour
+    public class Selectable : MonoBehaviour
+    {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public Transition transition = Transition.ColorTint;
+        public bool interactable = true;
+        bool? shown;
+
+        // Interactable, and no CanvasGroup above it turns interaction off.
+        public bool IsInteractable()
+        {
+            for (Transform t = transform; interactable && t != null; t = t.parent)
+                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && !g.interactable) return false;
+            return interactable;
+        }
+
+        // The Animation transition: the object's Animator plays the "Normal" or the "Disabled" state as the button's
+        // state changes.
+        void Update()
+        {
+            if (transition != Transition.Animation || !(GetComponent<Animator>() is Animator a) || shown == IsInteractable()) return;
+            shown = IsInteractable();
+            a.Play(shown.Value ? "Normal" : "Disabled");
+        }
+    }
+
+    public class Button : Selectable
     {
         public UnityEvent onClick = new UnityEvent();
-        public bool interactable = true;
         Image img;
         // Unset, the button's graphic is the Image on its own object.
         public Image image { get => img != null ? img : GetComponent<Image>(); set => img = value; }
