@@ -149,7 +149,7 @@ public static class MapScenes
         click.multiplyerValue = 2;
         click.idCount = "multiplyerCount";
         click.idCount2 = "multiplyerBought";
-        Txt("ResourcePerSecond", ui);
+        Txt("ResourcePerSecond", ui).text = "0";
         Go("MessageMonster", ui);
 
         collector = Go("PlanetsCollector", null).AddComponent<PlanetsActivator>();
