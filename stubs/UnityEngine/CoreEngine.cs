@@ -447,9 +447,9 @@ namespace UnityEngine
         /// are interactable and block raycasts takes it, after the pending Starts. False when the press is refused.</summary>
         public static bool Press(UI.Button button)
         {
-            if (button == null || !Engine.On(button) || !button.interactable) return false;
+            if (button == null || !Engine.On(button) || !button.IsInteractable()) return false;
             for (Transform t = button.transform; t != null; t = t.parent)
-                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && (!g.interactable || !g.blocksRaycasts)) return false;
+                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && !g.blocksRaycasts) return false;
             Engine.StartPending();
             button.onClick.Invoke();
             return true;

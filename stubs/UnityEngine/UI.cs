@@ -80,9 +80,11 @@ namespace UnityEngine.UI
         // state changes.
         void Update()
         {
-            if (transition != Transition.Animation || !(GetComponent<Animator>() is Animator a) || shown == IsInteractable()) return;
-            shown = IsInteractable();
-            a.Play(shown.Value ? "Normal" : "Disabled");
+            if (transition != Transition.Animation || !(GetComponent<Animator>() is Animator a)) return;
+            bool on = IsInteractable();
+            if (shown == on) return;
+            shown = on;
+            a.Play(on ? "Normal" : "Disabled");
         }
     }
 
