@@ -107,14 +107,22 @@ public static class PlanetEncounters
             g.AddComponent(Game(m + "Manager"));
             GameObject b = Prefab("MonsterBattle/" + m + "Battle", m + "Battle", typeof(Image), typeof(Animator), typeof(AudioSource));
             if (Game("PlayAudio" + m) != null) b.AddComponent(Game("PlayAudio" + m));
-            // The clips' events: Chuchu's walk cycle moves it in steps; the battle pictures' idle cycles make their sounds
-            // (the worm's picture takes its stage's controller, below).
-            if (m == "Chuchu") g.GetComponent<Animator>().runtimeAnimatorController = Controller(Animation("ChuchuWalk", 1, true, ("ChangeCanMove", 0.2f), ("ChangeCanMove", 0.8f)));
+            // The clips' events: a new monster's spawn clip makes its sound once and passes on to its cycle, which makes
+            // the idle, wing and jump sounds and the Alien's shake; Chuchu's walk cycle moves it in steps (the worm takes
+            // its stage's controller, below); the battle pictures' idle cycles make their sounds.
+            if (m == "Chuchu") g.GetComponent<Animator>().runtimeAnimatorController = Controller(Animation("ChuchuWalk", 1, true, ("ChangeCanMove", 0.2f), ("PlayChuchuSoundJump", 0.2f), ("ChangeCanMove", 0.8f)));
+            if (m == "Alien") g.GetComponent<Animator>().runtimeAnimatorController = Controller(Animation("AlienSpawn", 1, false, ("PlayAlienSoundSpawn", 0)),
+                Animation("AlienIdle", 3, true, ("AlienShake", 0.5f), ("PlayAlienSoundIdle", 1.5f)));
+            if (m == "Dragon") g.GetComponent<Animator>().runtimeAnimatorController = Controller(Animation("DragonFly", 1, true, ("PlayDragonSoundWing", 0.5f)));
             if (m == "Alien") b.GetComponent<Animator>().runtimeAnimatorController = Controller(Animation("AlienIdle", 3, true, ("PlaySoundIdleAlien", 1.5f)));
             if (m == "Dragon") b.GetComponent<Animator>().runtimeAnimatorController = Controller(Animation("DragonIdle", 1, true, ("PlaySoundIdleDragon", 0), ("PlaySoundWingDragon", 0.5f)));
         }
         for (int n = 1; n <= 4; n++)
+        {
+            Host.RegisterAsset("Animations/Worms/Worm_" + n + "/Worm_" + n + "_Controller", Controller(Animation("Worm_" + n + "_Spawn", 1, false, ("PlayWormSoundSpawn", 0)),
+                Animation("Worm_" + n + "_Idle", 4, true, ("PlaySoundWormIdle", 2))));
             Host.RegisterAsset("Animations/Worms/Worm_" + n + "/WormBattle" + n, Controller(Animation("WormBattle" + n, 3, true, ("PlaySoundIdleWorm", 1.5f))));
+        }
         GameObject tutorial = Prefab("NotificationMonster/TutorialMonster", "TutorialMonster", typeof(Image));
         Btn("TutorialMonsterOk", tutorial.transform, tutorial.AddComponent<DestroyTutorialMonster>().Destroy);
         Prefab("Objects/BreakingObject", "BreakingObject", typeof(SpriteRenderer));
@@ -199,7 +207,7 @@ public static class PlanetEncounters
         // The fire button's Animation transition: its "Normal" state, entered once the fade-in makes it interactable, ends
         // the battle after the monsters' battleDuration (120 s); "Disabled" (a win, an escape, the time-out) stops it.
         fire.transition = Selectable.Transition.Animation;
-        battle.AddComponent<Animator>().runtimeAnimatorController = Controller(Animation("Disabled", 1, false), Animation("Normal", 120, false, ("TimeFinishedBattle", 120)));
+        battle.AddComponent<Animator>().runtimeAnimatorController = Controller(Animation("Normal", 120, false, ("TimeFinishedBattle", 120)), Animation("Disabled", 1, false));
         fire.onClick.AddListener(bm.DamageMonster);
         Transform t = battle.transform, bar = Go("HealthBar", t).transform;
         Go("RedBar", bar, typeof(Image));

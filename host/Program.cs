@@ -86,6 +86,10 @@ public static class Program
                 Console.WriteLine("  " + arg + " = " + v);
                 break;
             case "scene": Console.WriteLine("  " + Host.ActiveScene); break;
+            case "sounds":
+                Console.WriteLine("  " + string.Join(", ", Host.AudioLog));
+                Host.AudioLog.Clear();
+                break;
             default: throw new Exception("unknown command " + w[0]);
         }
     }

@@ -145,12 +145,31 @@ public class EncounterTests
         Assert.True(Play.Find("Digger").transform.Find("BreakingObject(Clone)") != null);
         Host.Run(1.5f);
         Assert.Equal(0, Play.Get<Animator>("House").speed);
+        Assert.True(Played("fx_blue_monster_jump_1") || Played("fx_blue_monster_jump_2") || Played("fx_blue_monster_jump_3"));
 
         Play.Start("Planet", Play.Save);
         Host.Step();
         Assert.Equal(name, Monster.name);
         Assert.Equal(0, Play.Get<Animator>("Digger").speed);
         Assert.Null(GameObject.Find("TutorialMonster(Clone)"));
+        Assert.Empty(Host.Errors);
+
+        // The other visitors' clips: the Alien's spawn sound once, then its cycle's idle sound and shake; the worm's spawn
+        // sound; the dragon's wings.
+        Visit(2, 60);
+        Host.Step();
+        Vector3 at = Monster.transform.localPosition;
+        bool shook = false;
+        for (int i = 0; i < 300; i++) { Host.Step(); shook |= Monster.transform.localPosition != at; }
+        Assert.True(shook);
+        Assert.Single(Host.AudioLog, "fx_alien_spawn_01");
+        Assert.True(Played("fx_alien_idle_01") || Played("fx_alien_idle_02"));
+        Visit(1, 60);
+        Host.Run(1);
+        Assert.True(Played("fx_worm_spawn_01"));
+        Visit(6, 60);
+        Host.Run(1);
+        Assert.True(Played("fx_tridley_flap1") || Played("fx_tridley_flap2") || Played("fx_tridley_flap3"));
         Assert.Empty(Host.Errors);
     }
 

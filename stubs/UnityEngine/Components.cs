@@ -116,7 +116,8 @@ namespace UnityEngine
             return Array.Find(c, x => x.name == state) ?? c[0];
         }
         // The clip's part: the current state's clip runs while the animator is on, at its speed, and sends each event to
-        // its object (SendMessage) as the event's time passes; a looping clip starts over at its end.
+        // its object (SendMessage) as the event's time passes; a looping clip starts over at its end, a clip played once
+        // passes on to the controller's next clip (a spawn to its cycle).
         void Update()
         {
             AnimationClip clip = Current();
@@ -130,6 +131,9 @@ namespace UnityEngine
                 if (again) { at = 0; to -= clip.length; }
             }
             at = to;
+            AnimationClip[] c = runtimeAnimatorController.animationClips;
+            int i = Array.IndexOf(c, clip);
+            if (clip.wrapMode == WrapMode.Once && to >= clip.length && i + 1 < c.Length) state = c[i + 1].name;
         }
     }
 
