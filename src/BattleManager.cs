@@ -361,7 +361,7 @@ public class BattleManager : MonoBehaviour
                 break;
 
             // Release ends firing and loading and resets the laser visuals. The damage and
-            // bar-colour repeats are cancelled here so damage stops the moment the finger lifts.
+            // colour repeats are cancelled here so damage stops the moment the finger lifts.
             case TouchPhase.Ended:
                 fTime = 0;
                 laserInit = false;
@@ -378,6 +378,7 @@ public class BattleManager : MonoBehaviour
 
                 laserCenter.GetComponent<Image>().color = new Color32(255, 255, 255, 70);
                 monster.SetRealColorMonsterBattle();
+                CancelInvoke("LaserColor");
                 CancelInvoke("ModifyColorBar");
                 CancelInvoke("LaserDamage");
                 break;

@@ -85,7 +85,7 @@ public class BoostAddRpsTime : BoostInterface
             // The duration guard avoids dividing by zero on the last pass; the divide guard covers
             // a zero reward.
             if (duration != 0 && this.divide != 0)
-                this.divide = this.divide - (this.divide / duration);;
+                this.divide = this.divide - (this.divide / (duration / 2));;
             duration = duration - 2;
 
             // Realtime waits keep the animation running when Time.timeScale is 0.

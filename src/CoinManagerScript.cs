@@ -25,6 +25,11 @@ public class CoinManagerScript : MonoBehaviour {
         SceneManager.sceneLoaded += OnLevelLoaded;
     }
 
+    void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnLevelLoaded;
+    }
+
     private void OnLevelLoaded(Scene scene, LoadSceneMode mode)
     {
         if (GameObject.Find("GameData").GetComponent<GameData>().levelIsPlanet(scene.name)) {

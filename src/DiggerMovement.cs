@@ -15,8 +15,8 @@ public class DiggerMovement : MonoBehaviour {
 
     void Start() {
         change = changeBase;
-        // The initial velocity is always rightward at moveSpeed.
-        GetComponent<Rigidbody2D>().velocity = new Vector2(moveSpeed, GetComponent<Rigidbody2D>().velocity.y);
+        // The initial velocity is moveSpeed toward the side moveRight names.
+        GetComponent<Rigidbody2D>().velocity = new Vector2(moveRight ? moveSpeed : -moveSpeed, GetComponent<Rigidbody2D>().velocity.y);
     }
 
     void Update() {

@@ -108,7 +108,7 @@ public class DragonManager : MonsterManager
 
     void FadeOut()
     {
-        if (audiosource.volume >= 0)
+        if (audiosource.volume > 0)
         {
             audiosource.volume -= 0.01f;
         }
@@ -123,6 +123,7 @@ public class DragonManager : MonsterManager
     {
         // Volume is reset to 0.15 first, so the fade-out always starts from the same level.
         audiosource.volume = 0.15f;
+        CancelInvoke("FadeIn");
         InvokeRepeating("FadeOut", 0, 0.01f);
         ManageEscape();
         gameObject.GetComponent<MovingDragon>().ExitMonster();

@@ -99,7 +99,7 @@ public class MolboroManager : MonsterManager
 
     void FadeOut()
     {
-        if (audiosource.volume >= 0)
+        if (audiosource.volume > 0)
         {
             audiosource.volume -= 0.01f;
         }
@@ -114,6 +114,7 @@ public class MolboroManager : MonsterManager
     {
         // Volume is reset to 0.5 before fading out.
         audiosource.volume = 0.5f;
+        CancelInvoke("FadeIn");
         InvokeRepeating("FadeOut", 0, 0.01f);
         ManageEscape();
         gameObject.GetComponent<MovingMolboro>().ExitMonster();

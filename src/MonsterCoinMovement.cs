@@ -167,8 +167,11 @@ public class MonsterCoinMovement : MonoBehaviour {
 
     void OnMouseDown() {
         SoundManager.sm.PlayCoinAudio();
-        // The coin sprite is detached so it keeps rising on its own while the parent escapes.
+        // The collider is turned off so only the first tap pays. The coin sprite is detached so it
+        // keeps rising on its own while the parent escapes, and goes with it 10 s later.
+        GetComponent<Collider2D>().enabled = false;
         coinMonster.transform.SetParent(null);
+        Destroy(coinMonster, 10);
         CoinManagerScript.cm.AddSaveShowCoin(1);
         isEscaped = true;
         InvokeRepeating("CoinMovementUp", 0, 0.01f);        

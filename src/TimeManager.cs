@@ -89,7 +89,7 @@ public class TimeManager : MonoBehaviour
         DateTime Day = new System.DateTime(1970, 1, 1, 0, 0, 0, 0, DateTimeKind.Utc);
         // Same sum as GetTimestamp but the elapsed part is truncated by the int cast instead of
         // rounded; the result is shown in the device's local zone.
-        Day = Day.AddSeconds((int)((int)currentTimestamp + ((Time.unscaledTime - firstGenMoment))) + (debugAddMinutes * 60));
+        Day = Day.AddSeconds((int)currentTimestamp + (int)(Time.unscaledTime - firstGenMoment) + (debugAddMinutes * 60));
 
         return (System.TimeZoneInfo.ConvertTimeBySystemTimeZoneId(Day, "UTC", System.TimeZoneInfo.Local.Id));
     }

@@ -35,6 +35,7 @@ public class UIToActive : MonoBehaviour
     {
         if (click.resurces >= (decimal)cost)
         {
+            click.resurces -= (decimal)cost;
             uI1.SetActive(false);
             uI2.SetActive(true);
             thunderIcon.SetActive(true);

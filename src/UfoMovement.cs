@@ -116,7 +116,7 @@ public class UfoMovement : MonoBehaviour
                      GetComponent<Rigidbody2D>().velocity = new Vector2(speedOffsetX, speedOffsetY * Mathf.Cos((elapsedTimeY/timeOffsetY) * 3.14159265358f));
                   }
 
-                if(this.transform.position.x > 0){
+                if(!startingRight && this.transform.position.x > 0){
 
 
                      startSwinging = true;

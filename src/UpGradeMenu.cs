@@ -168,11 +168,11 @@ public class UpGradeMenu : MonoBehaviour
                 // run only on map levels.
                 OpenMenu();
               
-                isActive = false;
-                // Audio must run after isActive changes and before AudioPlayer, which reads what
-                // it saved.
+                // Audio runs before isActive changes (here true means closed) and before
+                // AudioPlayer, which reads what it saved.
                 Audio();
                 AudioPlayer();
+                isActive = false;
                 inputBlock.SetActive(true);
                 return;
             }
@@ -190,9 +190,9 @@ public class UpGradeMenu : MonoBehaviour
             {
                 CloseMenu();
         
-                isActive = true;
                 Audio();
                 AudioPlayer();
+                isActive = true;
                 inputBlock.SetActive(false);
                 return;
             }

@@ -46,6 +46,7 @@ public class UpgradeManager : MonoBehaviour
     void Start()
     {
         // Lee los datos guardados
+        levelSave = id + "Level";
         level = PlayerPrefs.GetInt(levelSave);
         // Coste base igualado
         baseCost = cost;

@@ -17,7 +17,8 @@ using UnityEngine.UI;
 public class BoosterManagerScript : MonoBehaviour
 {
     /// <summary>
-    /// Only the first instance to start becomes bm, but every instance subscribes to sceneLoaded.
+    /// Only the first instance to start becomes bm, but every instance subscribes to sceneLoaded
+    /// until it is destroyed.
     /// </summary>
     public static BoosterManagerScript bm;
     public OrderedDictionary shop2boost;
@@ -57,6 +58,11 @@ public class BoosterManagerScript : MonoBehaviour
  
     }
  
+    void OnDestroy()
+    {
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnLevelLoaded;
+    }
+
     public void ManageBoosterRequest(String boostRequest)
     {
         InitBoost(boostRequest);
@@ -184,15 +190,13 @@ public class BoosterManagerScript : MonoBehaviour
 
     void OnLevelLoaded (Scene scene, LoadSceneMode mode)
     {
-        // The active list is emptied on every scene load, even when the scene is not a planet.
-        boosterActived = new ArrayList();
-
         if (GameObject.Find("GameData").GetComponent<GameData>().levelIsPlanet(scene.name))
         {
-            // On planet scenes every coroutine stops, and each boost whose saved flag is 1 starts
-            // again without extending, so its Init runs anew. boostAddRpsTime boosts are left out
-            // of this restart.
+            // On planet scenes every coroutine stops and the active list is emptied, and each
+            // boost whose saved flag is 1 starts again without extending, so its Init runs anew.
+            // boostAddRpsTime boosts are left out of this restart.
             StopAllCoroutines();
+            boosterActived = new ArrayList();
             foreach (BoostInterface boost in shop2boost.Values)
             {
 

@@ -90,6 +90,8 @@ public class EncounterTests
         Launch("Planet", 10, ("NextSpawnEnemyInTime", 1000));
         Assert.True(WaitFor(() => Active("Ufo(Clone)"), 150));
         Host.Run(1);
+        // It flies straight in at full speed until it crosses the middle.
+        Assert.Equal(2f, Math.Abs(Play.Get<Rigidbody2D>("Ufo(Clone)").velocity.x), 3);
         Host.Tap(Play.Find("Ufo(Clone)"));
         Assert.True(Played("fx_kaching") && Active("AmazinPack(Clone)"));
         Assert.True(WaitFor(() => Active("AmazinCanvas"), 5, 0.02f));
@@ -233,11 +235,13 @@ public class EncounterTests
         // A tap reaches a power-up made in this very frame only after its Start, as in Unity.
         Host.Send(Play.Find("EnemySpawner"), PowerUp.name == "Parachute(Clone)" ? "InstantiateCoinMonster" : "InstantiateParachute");
         Host.Tap(Play.Find("MonsterFly(Clone)"));
+        Assert.False(Host.Tap(Play.Find("MonsterFly(Clone)")));
         Host.Step();
         Assert.Equal("1", Play.Text("NumberCoinText"));
         Assert.Equal(1, SaveManager.sm.GetSaveCoinValue());
         Host.Run(10.5f);
         Assert.Null(GameObject.Find("MonsterFly(Clone)"));
+        Assert.Null(GameObject.Find("CoinMonster"));
 
         Play.Tap("Parachute(Clone)");
         Assert.Contains(1500m.ToString("n0"), Play.Text("ParachuteText"));
@@ -334,6 +338,12 @@ public class EncounterTests
         Host.SetTouches();
         Host.Run(6);
         Assert.Equal(1, charge.fillAmount);
+        // Released before firing, the laser stays in its faded release colour.
+        Touch(TouchPhase.Began);
+        Touch(TouchPhase.Ended);
+        Host.SetTouches();
+        Host.Run(0.5f);
+        Assert.Equal(70 / 255f, Play.Get<Image>("LaserCenter(Clone)").color.a, 3);
 
         // Escape keeps the monster on the planet; a new battle starts at full health; left alone, it ends 120 s after its
         // fade-in.

@@ -32,7 +32,7 @@ public class PlanetTests
         Assert.Equal("+1", Play.Get<TextMesh>("TextClickValue(Clone)").text);
         Assert.True(Active("TapEffect(Clone)") && Active("Rupee(Clone)"));
         Host.Run(0.3f);
-        Assert.Equal(3m / 2.6m, click.GetCpps());
+        Assert.Equal(3m / 2.4m, click.GetCpps());
 
         Host.SetTouches(new Touch { position = new Vector2(100, 200), phase = TouchPhase.Began });
         Play.Press("PlanetTouch");
@@ -119,8 +119,10 @@ public class PlanetTests
         CanvasGroup menu = Play.Get<CanvasGroup>("UpgradeCanvas");
         Play.Press("UpgradeMenuButton");
         Assert.True(menu.alpha == 1 && menu.interactable && Active("InputBlock"));
+        Assert.EndsWith("fx_open_menu", Host.AudioLog[^1]);
         Play.Press("CloseUpgradeMenu");
         Assert.True(menu.alpha == 0 && !menu.interactable && !Active("InputBlock"));
+        Assert.EndsWith("fx_close_menu", Host.AudioLog[^1]);
 
         Play.Press("UpgradeMenuButton");
         Play.Press("BuyItem7");
@@ -129,7 +131,7 @@ public class PlanetTests
         Host.Run(1);
         Play.Press("ActivePanel");
         Assert.True(!Active("UI1") && Active("UI2") && Active("ThunderIcon"));
-        Assert.Equal(15625m, Play.Resources);
+        Assert.Equal(15625m - 2000, Play.Resources);
 
         Assert.True(Active("StartHint") && Active("TapHint"));
         Host.Run(9);

@@ -171,7 +171,7 @@ public class ShopTests
         Assert.True(Host.Press(Play.Get<Button>("ButtonBuy")));
         Assert.Equal(start + 5 * 36000, Play.Resources);
         Host.Run(3);
-        Assert.StartsWith("+", Play.Text("TextResEarn(Clone)"));
+        Assert.Equal("+" + (5 * 36000).ToString("n0"), Play.Text("TextResEarn(Clone)"));
         Play.Press("McShopButton");
         Assert.Equal(0f, Alpha("McShop"));
         Host.Run(4);
