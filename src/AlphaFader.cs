@@ -33,7 +33,7 @@ public class AlphaFader : MonoBehaviour {
 			if(fadeOut){
 				// Map labels move 255/6 = 42.5 alpha units per second, bouncing between below 30
 				// and above 150, so one leg takes about 2.8 seconds.
-				GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255,(byte)(GetComponent<SpriteRenderer>().color.a*255-(Time.deltaTime)*255/6));
+				GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, GetComponent<SpriteRenderer>().color.a-(Time.deltaTime)/6);
 				if(GetComponent<SpriteRenderer>().color.a*255<30){
 					fadeOut = false;
 				}
@@ -41,14 +41,14 @@ public class AlphaFader : MonoBehaviour {
 				if(GetComponent<SpriteRenderer>().color.a*255>150){
 					fadeOut = true;
 				}
-				GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255,(byte)(GetComponent<SpriteRenderer>().color.a*255+(Time.deltaTime)*255/6));
+				GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, GetComponent<SpriteRenderer>().color.a+(Time.deltaTime)/6);
 			}	
 		}
 		//effetto fade asteroidi normale
 		else {
 			if(!totalFade){
 				if(fadeOut){
-					GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255,(byte)(GetComponent<SpriteRenderer>().color.a*255-(Time.deltaTime)*randomTime));
+					GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, GetComponent<SpriteRenderer>().color.a-(Time.deltaTime)*randomTime/255);
 					if(GetComponent<SpriteRenderer>().color.a*255<170){
 						fadeOut = false;
 					}
@@ -56,7 +56,7 @@ public class AlphaFader : MonoBehaviour {
 					if(GetComponent<SpriteRenderer>().color.a*255>240){
 						fadeOut = true;
 					}
-					GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255,(byte)(GetComponent<SpriteRenderer>().color.a*255+(Time.deltaTime)*randomTime));
+					GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, GetComponent<SpriteRenderer>().color.a+(Time.deltaTime)*randomTime/255);
 				}
 			}
 			//effetto totalFade asteroidi
@@ -64,7 +64,7 @@ public class AlphaFader : MonoBehaviour {
 				// Total fade drops 85 units per second and stops near 15 instead of zero, so the
 				// sprite stays faintly visible.
 				if(GetComponent<SpriteRenderer>().color.a*255>15){
-					GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255,(byte)(GetComponent<SpriteRenderer>().color.a*255-(Time.deltaTime)*255/3));
+					GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, GetComponent<SpriteRenderer>().color.a-(Time.deltaTime)/3);
 					
 				}
 			}

@@ -155,11 +155,11 @@ public class AsteroidClick : MonoBehaviour {
 			cpsClicks[12] = 0;
 		}
 		float sum = 0;
-		for (int i = 0; i < 12; i++) {
+		for (int i = 0; i < 13; i++) {
 			sum += cpsClicks[i];
 		}
-		// Only slots 0 to 11 are summed, so the slot being filled is left out. The total is mined
-		// value, not tap count: twelve taps of 5 in the window give 60 / 2.6 ≈ 23.
+		// All thirteen slots are summed, the one being filled too. The total is mined value, not
+		// tap count: thirteen taps of 5 in the window give 65 / 2.6 = 25.
 		cpps = sum/2.6f;
 	
 
@@ -221,13 +221,13 @@ public class AsteroidClick : MonoBehaviour {
 			}
 		}
 		// Each later block takes over 0.1 seconds further into the countdown, stepping from d1 to
-		// d6 over 0.6 seconds.
+		// d6 over 0.6 seconds; its clip plays once, in the frame the countdown passes its mark.
 		if (destroyTimer <= 0.5f){
 			
 			if(res <= 0 || timeElapsed <=0){ 
 				this.GetComponent<SpriteRenderer>().sprite = d2;
 				//il suono avviene sia a 0.5 e 2 secondi levando il countODOWN
-				if(Options.getSfx ()){
+				if(Options.getSfx () && destroyTimer + Time.deltaTime > 0.5f){
 					AudioSource.PlayClipAtPoint(audioD1, Vector3.zero);
 				}
 			}
@@ -236,7 +236,7 @@ public class AsteroidClick : MonoBehaviour {
 			if(res <= 0 || timeElapsed <=0){ 
 				this.GetComponent<SpriteRenderer>().sprite = d3;
 				//il suono avviene alla fine
-				if(Options.getSfx ()){
+				if(Options.getSfx () && destroyTimer + Time.deltaTime > 0.4f){
 					AudioSource.PlayClipAtPoint(audioD2, Vector3.zero);
 				}
 			}
@@ -244,7 +244,7 @@ public class AsteroidClick : MonoBehaviour {
 		if (destroyTimer <= 0.3f){
 			if(res <= 0 || timeElapsed <=0){ 
 				this.GetComponent<SpriteRenderer>().sprite = d4;
-				if(Options.getSfx ()){
+				if(Options.getSfx () && destroyTimer + Time.deltaTime > 0.3f){
 					AudioSource.PlayClipAtPoint(audioD3, Vector3.zero);
 				}
 			}
@@ -252,7 +252,7 @@ public class AsteroidClick : MonoBehaviour {
 		if (destroyTimer <= 0.2f){
 			if(res <= 0 || timeElapsed <=0){ 
 				this.GetComponent<SpriteRenderer>().sprite = d5;
-				if(Options.getSfx ()){
+				if(Options.getSfx () && destroyTimer + Time.deltaTime > 0.2f){
 					AudioSource.PlayClipAtPoint(audioD1, Vector3.zero);
 				}
 			}
@@ -260,7 +260,7 @@ public class AsteroidClick : MonoBehaviour {
 		if (destroyTimer <= 0.1f){
 			if(res <= 0 || timeElapsed <=0){ 
 				this.GetComponent<SpriteRenderer>().sprite = d6;
-				if(Options.getSfx ()){
+				if(Options.getSfx () && destroyTimer + Time.deltaTime > 0.1f){
 					AudioSource.PlayClipAtPoint(audioD3, Vector3.zero);
 				}
 			}
@@ -419,12 +419,12 @@ public class AsteroidClick : MonoBehaviour {
 	public int clickMiningValue(){
 		// A mining value of 0 still pays 5 per tap, scaled by resets: 5 × 2 = 10 at
 		// resetMultiplyer 2. A value of 3 pays 3 × 5 × 2 = 30. The value is truncated to int
-		// before multiplying.
+		// before multiplying. While the multiplier window is open, the pay is multiplyerValue times.
 		if(SaveManager.sm.GetSaveMiningValue() == 0){//if == 0 then mining value
-			return (int)  SaveManager.sm.GetSaveMiningValue()+5*(int)resetMultiplyer;
+			return ((int)  SaveManager.sm.GetSaveMiningValue()+5*(int)resetMultiplyer)*multiplyer;
 		}else{
 			
-			return (int) (SaveManager.sm.GetSaveMiningValue())*5*(int)resetMultiplyer;//if not 0 then miningvalue * 5
+			return (int) (SaveManager.sm.GetSaveMiningValue())*5*(int)resetMultiplyer*multiplyer;//if not 0 then miningvalue * 5
 		}
 	}
 

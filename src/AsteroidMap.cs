@@ -125,8 +125,8 @@ public class AsteroidMap : MonoBehaviour
             secInt = "0" + secInt;
 
         // Example: 750 left of 1000 shows 75%.
-        if (LeftPlanetRes / PlanetRes == 0)
-            resources.text = "100%";
+        if (LeftPlanetRes / PlanetRes <= 0)
+            resources.text = "0%";
         else
             resources.text = "" + Mathf.Round((LeftPlanetRes / PlanetRes) * 100) + "%";
 

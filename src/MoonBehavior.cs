@@ -280,9 +280,14 @@ public class MoonBehavior : MonoBehaviour {
 			click.resurces = click.resurces - (decimal)(startCost);
 			startDrain = true;
 			PlayerPrefs.SetInt(id, 3);
-			// Starting counts as the first level: level becomes 1, speed 0.10 and the next cost is
-			// startCost*multCost[0].
+			// Starting counts as the first level: level becomes 1, capacity resToDrainBase*multCapac[0]
+			// as a reload computes it, speed 0.10 and the next cost is startCost*multCost[0].
 			level = level + 1;
+			resToDrain = resToDrainBase;
+			for (int i = 0; i < level; i++) //incremento la capacidad
+			{
+				resToDrain = resToDrain * multCapac[i];
+			}
 			multip = 0.05f;
 
 			for (int i = 0; i < level; i++) //incremento la velocidad

@@ -143,6 +143,18 @@ public class MapTests
         Host.Step();
         Play.Tap("AsteroidCard");
         Assert.Equal("99%", Play.Text("ResPercent"));
+
+        // The 20th tap opens the multiplier window: the next tap mines double.
+        Play.Press("ButtonGoAsteroid");
+        Host.Step();
+        for (int i = 0; i < 21; i++) Play.Tap("Asteroid");
+        Assert.Equal("4840", Play.Text("AsteroidResText"));
+        Assert.Equal("160", Play.Text("ResourcesText"));
+        // Mined out, the asteroid breaks up with one clip per step.
+        while (float.Parse(Play.Text("AsteroidResText")) > 0) Play.Tap("Asteroid");
+        Host.AudioLog.Clear();
+        Host.Run(1);
+        Assert.Equal(new[] { "audioD1", "audioD2", "audioD3", "audioD1", "audioD3", "audioD1" }, Host.AudioLog);
         Assert.Empty(Host.Errors);
     }
 
