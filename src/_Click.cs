@@ -145,13 +145,13 @@ public class Click : MonoBehaviour
             cpsClicks[12] = 0;
         }
         decimal sum = 0;
-        // Sums the 12 finished 0.2 s windows, leaves out the one still filling, and divides by
-        // 2.4. Slots hold resource amounts, not tap counts, so 24 resources across them give 10.
-        for (int i = 0; i <12; i++)
+        // Sums all 13 0.2 s windows, the one still filling too, and divides by their 2.6 s.
+        // Slots hold resource amounts, not tap counts, so 26 resources across them give 10.
+        for (int i = 0; i <13; i++)
         {
             sum += cpsClicks[i];
         }
-        cpps = sum / (decimal)(2.4);
+        cpps = sum / (decimal)(2.6);
 
         // The bar appears only after the first level is bought. Idle, it shows progress to the
         // next trigger (7 of 20 taps gives 0.35); while active, it drains over multiplyTime.

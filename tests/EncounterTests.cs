@@ -286,6 +286,8 @@ public class EncounterTests
         {
             Launch("Planet" + stages[i], 10);
             Assert.Equal(10 * 120 * (i + 1), Tap("Meteor"));
+            Host.Step();
+            Assert.Equal(10 * 120 * (i + 1), decimal.Parse(Play.Get<TextMesh>("MeteorValue(Clone)").text, System.Globalization.NumberStyles.Any));
             Launch("CometSwarn" + stages[i], 0);
             Assert.Equal(120 * (i + 1), Tap("MeteorSideways" + (i + 1)));
             Host.Step();

@@ -31,8 +31,10 @@ public class PlanetTests
         Assert.Equal("2.001", Play.Text("Resources"));
         Assert.Equal("+1", Play.Get<TextMesh>("TextClickValue(Clone)").text);
         Assert.True(Active("TapEffect(Clone)") && Active("Rupee(Clone)"));
+        Host.Step();
+        Assert.Equal(3m / 2.6m, click.GetCpps());
         Host.Run(0.3f);
-        Assert.Equal(3m / 2.4m, click.GetCpps());
+        Assert.Equal(3m / 2.6m, click.GetCpps());
 
         Host.SetTouches(new Touch { position = new Vector2(100, 200), phase = TouchPhase.Began });
         Play.Press("PlanetTouch");
