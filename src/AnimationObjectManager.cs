@@ -50,7 +50,7 @@ public class AnimationObjectManager : MonoBehaviour {
         // destroy.
         anim.speed = 1;
 
-        if (GetComponent<Rigidbody2D>() != null || GetComponent<Rigidbody2D>() != null || gameObject.tag == "ObjectRobot")
+        if (GetComponent<Rigidbody2D>() != null || gameObject.tag == "ObjectRobot")
         {
             if (breakObj != null)
                 Destroy(breakObj);

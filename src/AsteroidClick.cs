@@ -391,7 +391,7 @@ public class AsteroidClick : MonoBehaviour {
 		}
 
 		//ogni multiplayerClick conta fa partire la coroutine al termine della qu
-		if(clickCount %(int)multiplyerTrigger == 0){
+		if(clickCount % multiplyerTrigger == 0){
 			multiplyer = multiplyerValue;
 			StartCoroutine(multiplyerCoroutine());
 		}

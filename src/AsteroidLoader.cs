@@ -37,7 +37,7 @@ public class AsteroidLoader : MonoBehaviour {
 		timeToElapseGo =  timeToElapseGoFull;
 		timeToElapseWait = timeToElapseWaitFull;
 		//istanziazione booleano
-		bool b = false;
+		bool alreadyRegistered = false;
 		//cicliamo pramaetro numero di meteore inviate nella partita che si sta giocando
 		for(int i = 1; i< (PlayerPrefs.GetInt(meteorNumber)+1);i++){
 			//se l'idi setti id è uguale a quello dell'oggetto meteore in posizione i allora abbiamo già fato partire la scadennza di quell'id dell'asteroide
@@ -57,7 +57,7 @@ public class AsteroidLoader : MonoBehaviour {
 					timeToElapseGo = PlayerPrefs.GetFloat(id+"timestop");
 				}
 				//asteroide gia inizilizato --- non è una cominicazione ma una scritta dal player
-				b = true;
+				alreadyRegistered = true;
 				break;
 			}
 		}
@@ -66,7 +66,7 @@ public class AsteroidLoader : MonoBehaviour {
 		PlayerPrefs.SetFloat(id+"beforeAppear",timeToElapseWaitFull);
 
 		//se non è stato inizilizato l'asteroide il player si vedra spawnare la cometa di notifica aumenta il numero delle comete presenti
-		if(!b){
+		if(!alreadyRegistered){
 			//prende il numero di comete
 			int val = PlayerPrefs.GetInt(meteorNumber);
 			//aggiunge uno alle comete presenti facendo tutti i calcoli di notifica
@@ -100,8 +100,8 @@ public class AsteroidLoader : MonoBehaviour {
 			scritta.color = Color.white;
 			infos.color = Color.white;
 			//otteniamo il tempo passato da quando l'asteroide è stato inizializzato da timetoelapsewait
-			string hours = ""+ (int)( (int)timeToElapseWait /3600);
-			string minutes = ""+ (int)((int)timeToElapseWait / 60) % 60;
+			string hours = ""+ (int)timeToElapseWait /3600;
+			string minutes = ""+ ((int)timeToElapseWait / 60) % 60;
 			string seconds = ""+ (int)timeToElapseWait % 60;
 
 			//se sono minutri di 10 armatura
@@ -122,8 +122,8 @@ public class AsteroidLoader : MonoBehaviour {
 			scritta.color = Color.red;
 			infos.color = Color.red;
 			//se non abbiamo finito il timer di scadenza dell'asteroide processamento fie conteggio tempo appena detto sopra stavolta però il tempo di scadenza è timetogo
-			string hours = ""+ (int)( (int)timeToElapseGo /3600);
-			string minutes = ""+ (int)((int)timeToElapseGo / 60) % 60;
+			string hours = ""+ (int)timeToElapseGo /3600;
+			string minutes = ""+ ((int)timeToElapseGo / 60) % 60;
 			string seconds = ""+ (int)timeToElapseGo % 60;
 
 			if(hours.Length < 2){

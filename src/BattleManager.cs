@@ -513,8 +513,7 @@ public class BattleManager : MonoBehaviour
 
     float GetPercentageLaserValue()
     {
-        float percentageValue = laserRechargeCurrentTime / laserRechargeDuration;
-        return percentageValue;
+        return laserRechargeCurrentTime / laserRechargeDuration;
     }
 
     #endregion

@@ -64,9 +64,8 @@ public class BlockedImageManager : MonoBehaviour {
         // fadeQuantity must be positive or this never ends. Waits are unscaled, so the fade runs
         // at timeScale 0. E.g. 0.1 per 0.05 s fades from 1 in about 0.5 s.
         while (image.color.a > 0) {
-            float temp = image.color.a - fadeQuantity;
             // RGB is reset to white on every step, so any tint on the image is dropped.
-            image.color = new Color(1, 1, 1, temp);
+            image.color = new Color(1, 1, 1, image.color.a - fadeQuantity);
             yield return new WaitForSecondsRealtime(fadeVelocity);
         }
 

@@ -165,24 +165,23 @@ public class BoosterManagerScript : MonoBehaviour
     /// </summary>
     public Item CreateAndGetNewOfferBuyable(String oldOffer, double percentageDiscount)
     {
-        bool flag = false;
-        ArrayList f = new ArrayList();
+        bool hasBuyable = false;
+        ArrayList buyableItems = new ArrayList();
         foreach (Item i  in ItemsShopManager.Instance.itemMc.items)
         {
             int priceBase = int.Parse(i.price);
-            int price = (int)(priceBase - (int)Math.Floor(priceBase * (percentageDiscount / 100)));
+            int price = priceBase - (int)Math.Floor(priceBase * (percentageDiscount / 100));
             if (i.id!=oldOffer&& CoinManagerScript.cm.GetCoin()>=price)
             {
-                f.Add(i);
-                flag = true;
+                buyableItems.Add(i);
+                hasBuyable = true;
             }
           
 
         }
-        if (flag)
+        if (hasBuyable)
         {
-            int z = UnityEngine.Random.Range(0, f.Count);
-            return (Item) f[z];
+            return (Item) buyableItems[UnityEngine.Random.Range(0, buyableItems.Count)];
         }
 
         return null;

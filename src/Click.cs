@@ -443,7 +443,7 @@ public class Click : MonoBehaviour
     public decimal ClickMiningValueAutoClick()
     {
         // Example: 5 per tap × autoClickPower 5 × reset factor 2 = 50.
-        return resurcesPerClick * (decimal)autoClickValue * (decimal)resetMultiplyer;
+        return resurcesPerClick * autoClickValue * (decimal)resetMultiplyer;
     }
 
     public IEnumerator multiplyerCoroutine()

@@ -81,9 +81,7 @@ public class CthulhuManager : MonsterManager
     }
     public float CalculatePositionMonsterLevelHeight()
     {
-        float y = 0;
-
-        return y;
+        return 0;
     }
 
     void FadeIn()

@@ -129,7 +129,7 @@ public class EnemySpawnerScript : MonoBehaviour
         else
             spawnInSeconds = PlayerPrefs.GetInt("NextSpawnEnemyInTime");
 
-        Invoke("SpawnEnemy", (float)spawnInSeconds);
+        Invoke("SpawnEnemy", spawnInSeconds);
     }
 
 

@@ -54,7 +54,7 @@ abstract public class MonsterManager : MonoBehaviour
     {
         // Overwrites any value set in the inspector.
         battleDuration = 120;
-        resourcesPerSecond = GameObject.Find("ResourcePerSecond").transform.GetComponent<RectTransform>() as RectTransform;
+        resourcesPerSecond = GameObject.Find("ResourcePerSecond").transform.GetComponent<RectTransform>();
 
         // Monsters placed right of centre are mirrored by negating the x scale. WormManager sets
         // its scale before calling Init so that this flip applies to the final scale.
@@ -250,7 +250,7 @@ abstract public class MonsterManager : MonoBehaviour
     public void setHealth(int health) { this.health = health; }
     public int GetCurrentHealth() { return currentHealth; }
     public void SetCurrentHealth(int currentHealth) { this.currentHealth = currentHealth; }
-    public float GetPercentageHealth() { float percentage = (float)currentHealth / (float)health; return percentage; }
+    public float GetPercentageHealth() { return (float)currentHealth / (float)health; }
     public string GetName () { return name;  }
     public int GetID () { return id;  }
     /// <summary>

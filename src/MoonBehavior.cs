@@ -90,7 +90,7 @@ public class MoonBehavior : MonoBehaviour {
 		// Forced to 3, so multCapac and multCost need at least 3 entries.
 		maxUpgrade = 3;
 		level = 0;
-		initialCostDisplay.text = (""+ ((float)startCost).ToString("n0"));
+		initialCostDisplay.text = (""+ startCost.ToString("n0"));
 		
 		if(PlayerPrefs.GetInt(id) == 3)
         {

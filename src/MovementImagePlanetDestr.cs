@@ -125,8 +125,7 @@ public class MovementImagePlanetDestr : MonoBehaviour {
         // fadeVelocity seconds.
         while (image.color.a > 0)
         {
-            float temp = image.color.a - fadeQuantity;
-            image.color = new Color(1, 1, 1, temp);                
+            image.color = new Color(1, 1, 1, image.color.a - fadeQuantity);                
             yield return new WaitForSecondsRealtime(fadeVelocity);
         }
 

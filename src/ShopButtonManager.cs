@@ -179,14 +179,14 @@ public class ShopButtonManager : MonoBehaviour {
 
     private void McTutorial()
     {
-        ArrayList temp = new ArrayList();
-        temp.Add("mc_tutorial_1");
-        temp.Add("mc_tutorial_2");
-        temp.Add("mc_tutorial_3");
-        temp.Add("mc_tutorial_4");
-        temp.Add("mc_tutorial_5");
-        temp.Add("mc_tutorial_6");
-        GUIManager.Instance.InitTutorialGUI(temp, "TutorialMc", null);
+        ArrayList pages = new ArrayList();
+        pages.Add("mc_tutorial_1");
+        pages.Add("mc_tutorial_2");
+        pages.Add("mc_tutorial_3");
+        pages.Add("mc_tutorial_4");
+        pages.Add("mc_tutorial_5");
+        pages.Add("mc_tutorial_6");
+        GUIManager.Instance.InitTutorialGUI(pages, "TutorialMc", null);
         // The flag is saved as soon as the tutorial opens, so the 50-coin reward is paid only
         // once.
         PlayerPrefs.SetInt("mc_tutorial", 1);
@@ -194,12 +194,12 @@ public class ShopButtonManager : MonoBehaviour {
     }
     private void BankTutorial()
     {
-        ArrayList temp = new ArrayList();
-        temp.Add("bank_tutorial_1");
-        temp.Add("bank_tutorial_2");
-        temp.Add("bank_tutorial_3");
-        temp.Add("bank_tutorial_4");
-        GUIManager.Instance.InitTutorialGUI(temp, "TutorialBank", null);
+        ArrayList pages = new ArrayList();
+        pages.Add("bank_tutorial_1");
+        pages.Add("bank_tutorial_2");
+        pages.Add("bank_tutorial_3");
+        pages.Add("bank_tutorial_4");
+        GUIManager.Instance.InitTutorialGUI(pages, "TutorialBank", null);
         PlayerPrefs.SetInt("bank_tutorial", 1);
         CoinManagerScript.cm.AddSaveCoin(50L);
     }

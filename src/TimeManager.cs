@@ -73,8 +73,7 @@ public class TimeManager : MonoBehaviour
 
 		// Captured seconds plus rounded unscaled seconds since capture plus the debug offset, e.g.
 		// 1000 captured at 50 s, now 80 s, debugAddMinutes 2 gives 1000 + 30 + 120 = 1150.
-		int result = ( (int) currentTimestamp + ((Mathf.RoundToInt(Time.unscaledTime - firstGenMoment)) + (debugAddMinutes * 60)));
-		return (result);
+		return (int) currentTimestamp + ((Mathf.RoundToInt(Time.unscaledTime - firstGenMoment)) + (debugAddMinutes * 60));
     }
 
     public DateTime GetDateTime()
@@ -113,8 +112,7 @@ public class TimeManager : MonoBehaviour
 	/// <returns>The time difference between ServerLegacy and the current client (Using internal timestamp).</returns>
     public int getTimeDifferenceSL(int serverTimestamp) {
         // Uses the raw device clock, ignoring any server sync and debugAddMinutes.
-        int result = (serverTimestamp - GetInternalTimestamp ());
-        return (result);
+        return serverTimestamp - GetInternalTimestamp ();
     }
 
     private void OnApplicationPause(bool pauseStatus) {

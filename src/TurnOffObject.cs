@@ -3,7 +3,7 @@ using UnityEngine;
 public class TurnOffObject : MonoBehaviour
 {
     float timer;
-    float timer2;
+    float fadeTimer;
 
     public GameObject objectToTurnOff;
     bool fadeOff;
@@ -13,7 +13,7 @@ public class TurnOffObject : MonoBehaviour
     void Start()
     {
         timer = 20f;
-        timer2 = 0f;
+        fadeTimer = 0f;
 
         on = false;
 
@@ -26,7 +26,7 @@ public class TurnOffObject : MonoBehaviour
         // Both timers advance only while the object is visible.
         if (objectToTurnOff.activeInHierarchy) {
             timer -= Time.deltaTime;
-            timer2 += Time.deltaTime;
+            fadeTimer += Time.deltaTime;
         }
 
 
@@ -35,13 +35,13 @@ public class TurnOffObject : MonoBehaviour
             foreach(Transform child in objectToTurnOff.transform){
                 child.GetComponent<AlphaFader>().startTotalFade();
             }
-            timer2 = 0f;
+            fadeTimer = 0f;
             fadeOff = true;
         }
 
         // Three seconds into the fade, children go back to opaque white and the 20-second count
         // restarts before hiding.
-        if (timer2 > 3 && fadeOff)
+        if (fadeTimer > 3 && fadeOff)
         {
             timer = 20f;
 
